@@ -1,0 +1,35 @@
+using UnityEngine;
+
+[AddComponentMenu("DP2/Do PathFind")]
+[RequireComponent(typeof(DPPathfinder))]
+public class DoPathfind : MonoBehaviour
+{
+	private float targetX, targetY;
+	private bool setTarget;
+	private DPPathfinder find;
+	
+	void Awake()
+	{
+		find = GetComponent<DPPathfinder>();
+	}
+	
+	public void SetTarget(float x, float y)
+	{
+		this.targetX = x;
+		this.targetY = y;
+		this.setTarget = true;
+	}
+	
+	public void Update()
+	{
+		if(find != null)
+		{
+			if(setTarget)
+			{
+				setTarget = false;
+				find.GoTo(targetX, targetY, true, true);	
+			}
+			find.UpdatePath();
+		}
+	}
+}
