@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class CameraEffects : MonoBehaviour
 {
-	private PlatformController pc;
+	private PlatformControllerPhysics pc;
 
 	private SimplePixelizer pixel;
 

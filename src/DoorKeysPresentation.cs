@@ -4,7 +4,7 @@ using System.Collections;
 public class DoorKeysPresentation : MonoBehaviour {
 
 
-	private DoorKeys dk;
+	private NumberedDoor dk;
 	private SpriteRenderer spTxt;
 	float bouncePeriod = 1f;
 
@@ -14,10 +14,10 @@ public class DoorKeysPresentation : MonoBehaviour {
 	void Awake () {
 		spTxt = transform.Find ("spriteMsg").GetComponent<SpriteRenderer>();
 		dpe = transform.Find("Barreira").GetComponent<DPEntity>();
-		dk = GetComponent<DoorKeys>();
-		dk.OnPlayerEnter += new DoorKeys.DoorEvent(HandleOnPlayerEnter);
-		dk.OnPlayerExit += new DoorKeys.DoorEvent(HandleOnPlayerExit);
-		dk.OnDoorOpen += new DoorKeys.DoorEvent(HandleOnDoorOpen);
+		dk = GetComponent<NumberedDoor>();
+		dk.OnPlayerEnterTerminal += new NumberedDoor.ActionEvent(HandleOnPlayerEnter);
+		dk.OnPlayerExitTerminal += new NumberedDoor.ActionEvent(HandleOnPlayerExit);
+		dk.OnOpenDoor += new NumberedDoor.ActionEvent(HandleOnDoorOpen);
 	}
 
 	void HandleOnDoorOpen (){
@@ -38,7 +38,7 @@ public class DoorKeysPresentation : MonoBehaviour {
 
 	void HandleOnPlayerEnter (){
 		// An open door never shows the message again.
-		if (dk.IsOpen) return;
+		if (dk.opened) return;
 		StopCoroutine("FadeOut");
 		StopCoroutine("FadeIn");
 		StartCoroutine("FadeIn");
@@ -49,7 +49,7 @@ public class DoorKeysPresentation : MonoBehaviour {
 	float FadeValue;
 	// Update is called once per frame
 	void Update () {
-		if (dk.IsOpen) return;
+		if (dk.opened) return;
 		if (bounce){
 			bounceTimer += Time.deltaTime;
 			if (bounceTimer > bouncePeriod){

@@ -1,5 +1,6 @@
 using Nito;
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 [ExecuteInEditMode]
@@ -38,6 +39,9 @@ public class MousePaint : MonoBehaviour
     public Camera CameraPixelart;
 
     private MouseCursorJoystick mouseObject;
+
+    // as cópias registradas aqui recebem os mesmos eventos
+    public List<MousePaintCopy> copyList = new List<MousePaintCopy>();
 
     public void SetReverseMask(int num, bool stateH = false, bool stateV = false)
     {

@@ -4,7 +4,7 @@ using UnityEngine;
 [AddComponentMenu("DP2/Mouse Paint copy")]
 public class MousePaintCopy : MonoBehaviour
 {
-    public MousePaintNew mousePaint;
+    public MousePaint mousePaint;
     public int MaskNum;
     public bool IsReverseHorizontal;
     public bool IsReverseVertical;

@@ -94,7 +94,7 @@ public class PlataformaMove : MonoBehaviour {
 		if(player != null)
 		{
 			
-			PlatformController leader = player.GetComponent<PlatformController>();
+			PlatformControllerPhysics leader = player.GetComponent<PlatformControllerPhysics>();
 			if (leader.Velocity.y <= 0 && player.bottom >= entity.bottom)
 			{
 				while (entity.CollideWith(player, entity.x, entity.y) != null) {player.y ++;}

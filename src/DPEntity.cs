@@ -1,0 +1,106 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// An entity of the game: a typed box (width by height, its origin at originX, originY from the
+/// bottom left, y up) that follows its transform, with an optional mask for finer collisions.
+/// </summary>
+public class DPEntity : MonoBehaviour
+{
+	public string type = string.Empty;
+	public int width = 16;
+	public int height = 16;
+	public int originX;
+	public int originY;
+
+	private Mask _mask;
+	private Mask _hitbox;
+
+	public Mask mask
+	{
+		get { return _mask; }
+		set
+		{
+			_mask = value;
+			if (value != null)
+				value.parent = this;
+		}
+	}
+
+	public float x { get { return transform.position.x; } }
+
+	public float y
+	{
+		get { return transform.position.y; }
+		set { transform.position = new Vector3(transform.position.x, value, transform.position.z); }
+	}
+
+	public float bottom { get { return y - originY; } }
+
+	public Vector3 Center { get { return new Vector3(x - originX + width / 2f, y - originY + height / 2f, transform.position.z); } }
+
+	void Awake()
+	{
+		DPEngine.entities.Add(this);
+	}
+
+	void OnDestroy()
+	{
+		DPEngine.entities.Remove(this);
+	}
+
+	public DPEntity Collide(string type)
+	{
+		return Collide(type, x, y);
+	}
+
+	public DPEntity Collide(string type, float x, float y)
+	{
+		return CollideTypes(new string[] { type }, x, y);
+	}
+
+	public DPEntity CollideTypes(string[] types, float x, float y)
+	{
+		foreach (DPEntity e in DPEngine.entities.ToArray())
+		{
+			if (Array.IndexOf(types, e.type) >= 0 && CollideWith(e, x, y) != null)
+				return e;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// e, when this entity placed at x, y overlaps its box and, where either has a mask, their
+	/// masks collide; else null.
+	/// </summary>
+	public DPEntity CollideWith(DPEntity e, float x, float y)
+	{
+		if (e == this || e == null)
+			return null;
+		Vector3 position = transform.position;
+		transform.position = new Vector3(x, y, position.z);
+		bool hit = x - originX + width > e.x - e.originX && y - originY + height > e.y - e.originY
+			&& x - originX < e.x - e.originX + e.width && y - originY < e.y - e.originY + e.height
+			&& (_mask == null && e._mask == null || Hitbox.Collide(e.Hitbox));
+		transform.position = position;
+		return hit ? e : null;
+	}
+
+	/// <summary>Its mask, or a plain Mask standing for its box.</summary>
+	private Mask Hitbox
+	{
+		get
+		{
+			if (_mask != null)
+				return _mask;
+			if (_hitbox == null)
+				_hitbox = new Mask { parent = this };
+			return _hitbox;
+		}
+	}
+
+	public void MoveBy(float x, float y)
+	{
+		transform.position += new Vector3(x, y, 0f);
+	}
+}

@@ -1,0 +1,6 @@
+public enum EasingType
+{
+	Linear,
+	QuartIn,
+	Rand
+}

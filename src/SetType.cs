@@ -1,0 +1,5 @@
+public enum SetType
+{
+	Sequential,
+	Random
+}

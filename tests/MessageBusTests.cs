@@ -1,0 +1,47 @@
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class MessageBusTests : Scene
+{
+	[Fact]
+	public void ListenersGetTheArgumentInTheirPrivateMethodAlsoOnAChild()
+	{
+		GameObject cam = new GameObject("cam");
+		AdjustZoom zoom = cam.AddComponent<AdjustZoom>();
+		GameObject rig = new GameObject("rig");
+		AdjustZoom childZoom = Child(rig, "child").AddComponent<AdjustZoom>();
+		BaseBehavior.ClearListeners();
+		BaseBehavior.AddListener(cam, "CameraZoomPlayerControls");
+		BaseBehavior.AddListener(rig, "CameraZoomPlayerControls");
+
+		BaseBehavior.MySendMessage("CameraZoomPlayerControls", false, null);
+
+		Assert.False(zoom.PlayerControlsZoom);
+		Assert.False(childZoom.PlayerControlsZoom);
+
+		BaseBehavior.RemoveListener(rig, "CameraZoomPlayerControls");
+		BaseBehavior.MySendMessage("CameraZoomPlayerControls", true, null);
+		Assert.True(zoom.PlayerControlsZoom);
+		Assert.False(childZoom.PlayerControlsZoom);
+
+		BaseBehavior.ClearListeners();
+		BaseBehavior.MySendMessage("CameraZoomPlayerControls", false, null);
+		Assert.True(zoom.PlayerControlsZoom);
+		Assert.Contains("Mensagem não cadastrada: CameraZoomPlayerControls", log.ToString());
+	}
+
+	[Fact]
+	public void ListenersRegisteredInAwakeHearMessagesOnceTheSceneRuns()
+	{
+		Camera cam = new GameObject("cam").AddComponent<Camera>();
+		CamShake shake = cam.gameObject.AddComponent<CamShake>();
+		Host.Step();
+
+		BaseBehavior.MySendMessage("DoShakeCamera", new float[] { 0, 4, 1 }, null);
+		Host.Step();
+
+		Assert.Contains("shaking1", log.ToString());
+		Assert.NotEqual(Vector3.zero, cam.transform.localPosition);
+	}
+}
