@@ -30,7 +30,7 @@ public class MoveParaPosicaoQuandoPerto : MonoBehaviour {
 		realBlock = transform.Find("bloco").GetComponent<DPEntity>();
 		
 		dpe = GetComponent<DPEntity>();
-		player = DPEngine.GetInstance("Player");
+		player = DPEngine.GetInstance("player");
 		
 		Destino = realBlock.transform.position;
 		Origem = Destino + OrigemOffset;
