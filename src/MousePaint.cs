@@ -214,6 +214,16 @@ public class MousePaint : MonoBehaviour
         }
     }
 
+    // o ponto no mundo da cópia, rebatido como a máscara dela
+    Vector3 CopyPos(MousePaintCopy copy, Vector3 pos)
+    {
+        if (reverseMask[copy.MaskNum])
+            pos.x = paintTexture.width - 1 - pos.x;
+        if (reverseMaskV[copy.MaskNum])
+            pos.y = paintTexture.height - 1 - pos.y;
+        return copy.transform.position + pos;
+    }
+
     void AdicionaMousePos(Vector3 pos)
     {
         Vector3 tempPos = new Vector3(pos.x, pos.y, 0);
@@ -249,6 +259,8 @@ public class MousePaint : MonoBehaviour
         {
             if (OnPaintRemoveStart != null)
                 OnPaintRemoveStart();
+            foreach (MousePaintCopy copy in copyList)
+                copy.onPaintRemoveStart();
             podeRemover = true;
             dequeTimer = 0;
         }
@@ -256,6 +268,8 @@ public class MousePaint : MonoBehaviour
         {
             if (OnPaintRemoveStart != null)
                 OnPaintRemoveStart();
+            foreach (MousePaintCopy copy in copyList)
+                copy.onPaintRemoveStart();
             podeRemover = true;
             dequeTimer = 0;
         }
@@ -263,6 +277,8 @@ public class MousePaint : MonoBehaviour
         {
             if (OnPaintRemoveStart != null)
                 OnPaintRemoveStart();
+            foreach (MousePaintCopy copy in copyList)
+                copy.onPaintRemoveStart();
             podeRemover = true;
             dequeTimer = 0;
         }
@@ -281,6 +297,8 @@ public class MousePaint : MonoBehaviour
                 {
                     OnPaintRemove(this.transform.position + pos);
                 }
+                foreach (MousePaintCopy copy in copyList)
+                    copy.onPaintRemove(CopyPos(copy, pos));
                 DrawColor = ColorTMP;
                 if (Redesenha && mousePositions.Count > 0)
                 {
@@ -296,6 +314,8 @@ public class MousePaint : MonoBehaviour
                     podeRemover = false;
                     if (OnPaintRemoveEnd != null)
                         OnPaintRemoveEnd();
+                    foreach (MousePaintCopy copy in copyList)
+                        copy.onPaintRemoveEnd();
                     CurrentPaintAmount = MaxPaintAmount;
                     break;
                 }
@@ -324,6 +344,8 @@ public class MousePaint : MonoBehaviour
                         {
                             OnPaint(this.transform.position + newPos);
                         }
+                        foreach (MousePaintCopy copy in copyList)
+                            copy.onPaint(CopyPos(copy, newPos));
                         CurrentPaintAmount--;
                     }
                 }
@@ -335,6 +357,8 @@ public class MousePaint : MonoBehaviour
                     {
                         OnPaint(this.transform.position + newPos);
                     }
+                    foreach (MousePaintCopy copy in copyList)
+                        copy.onPaint(CopyPos(copy, newPos));
                 }
             }
         }
@@ -377,6 +401,8 @@ public class MousePaint : MonoBehaviour
                     {
                         OnMouseEnter();
                     }
+                    foreach (MousePaintCopy copy in copyList)
+                        copy.onMouseEnter();
                 }
             }
             else
@@ -388,6 +414,8 @@ public class MousePaint : MonoBehaviour
                     {
                         OnMouseExit();
                     }
+                    foreach (MousePaintCopy copy in copyList)
+                        copy.onMouseExit();
                 }
                 EntrouUmaVez = false;
             }
@@ -423,6 +451,8 @@ public class MousePaint : MonoBehaviour
 
                     if (OnMouseStartPaint != null)
                         OnMouseStartPaint();
+                    foreach (MousePaintCopy copy in copyList)
+                        copy.onMouseStartPaint();
 
                     modificada = true;
 
@@ -443,6 +473,8 @@ public class MousePaint : MonoBehaviour
                                 {
                                     OnPaint(this.transform.position + pos);
                                 }
+                                foreach (MousePaintCopy copy in copyList)
+                                    copy.onPaint(CopyPos(copy, pos));
                                 CurrentPaintAmount--;
                             }
                         }
@@ -454,6 +486,8 @@ public class MousePaint : MonoBehaviour
                             {
                                 OnPaint(this.transform.position + pos);
                             }
+                            foreach (MousePaintCopy copy in copyList)
+                                copy.onPaint(CopyPos(copy, pos));
                         }
                     }
                 }
@@ -468,6 +502,8 @@ public class MousePaint : MonoBehaviour
             countclick++;
             if (OnMouseEndPaint != null)
                 OnMouseEndPaint();
+            foreach (MousePaintCopy copy in copyList)
+                copy.onMouseEndPaint();
         }
         if (StartRemoveWithTime)
         {

@@ -213,8 +213,7 @@ public class PixelMask : Hitbox
         _rec2.y = rect.y;
         _rec2.width = rect.width;
         _rec2.height = rect.height;
-        _rec2 = clipRect(_rec2);
-        var rec = _rec2;
+        var rec = clipRect(_rec2);
         if (rec == null)
             return false;
         rect.x = (float)rec.x;
@@ -279,10 +278,8 @@ public class PixelMask : Hitbox
         _recA2.y = _rA.y;
         _recA2.width = _rA.width;
         _recA2.height = _rA.height;
-        _recB2 = clipRect(_recB2);
-        _recA2 = other.clipRect(_recA2);
-        var recB = _recB2;
-        var recA = _recA2;
+        var recB = clipRect(_recB2);
+        var recA = other.clipRect(_recA2);
         if (recB == null || recA == null)
             return false;
         bool same_size = (recB.width == recA.width) && (recB.height == recA.height);
