@@ -95,4 +95,26 @@ public class PaintTests : Scene
 		Assert.Contains("end,removing,remove(102.0, 110.0, 0.0)", string.Join(",", ev));
 		Assert.EndsWith("removed", string.Join(",", ev));
 	}
+
+	[Fact]
+	public void PointsGoAfterATimeWhenTheFlagSaysSo()
+	{
+		paint.StartRemoveWithTime = true;
+		paint.StartRemoveTime = 0.2f;
+		Mouse(110, 110, true, 10);
+		Assert.True(Painted(10, 10));
+		Mouse(110, 110, false, 4);
+		Assert.False(Painted(10, 10));
+		Assert.EndsWith("end,removing,remove(110.0, 110.0, 0.0),removed", string.Join(",", ev));
+	}
+
+	[Fact]
+	public void PointsGoPastASizeWhileStillPainting()
+	{
+		paint.StartRemove = paint.UseRemoveWithSize = true;
+		paint.MaxSizeToStartRemove = 2;
+		Mouse(102, 110, true);
+		Mouse(114, 110, true);
+		Assert.EndsWith("paint(114.0, 110.0, 0.0),removing,remove(102.0, 110.0, 0.0)", string.Join(",", ev));
+	}
 }
