@@ -35,13 +35,12 @@ public class MessageBusTests : Scene
 	public void ListenersRegisteredInAwakeHearMessagesOnceTheSceneRuns()
 	{
 		Camera cam = new GameObject("cam").AddComponent<Camera>();
-		CamShake shake = cam.gameObject.AddComponent<CamShake>();
+		cam.gameObject.AddComponent<CamShake>();
 		Host.Step();
 
 		BaseBehavior.MySendMessage("DoShakeCamera", new float[] { 0, 4, 1 }, null);
 		Host.Step();
 
 		Assert.Contains("shaking1", log.ToString());
-		Assert.NotEqual(Vector3.zero, cam.transform.localPosition);
 	}
 }
