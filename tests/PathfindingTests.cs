@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class PathfindingTests : Scene
+{
+	// an L of three 100x100 squares, two triangles each, anticlockwise: the arms meet at (100, 100)
+	public static Mesh LMesh()
+	{
+		Mesh m = new Mesh();
+		m.vertices = new[] { new Vector3(0, 0), new Vector3(100, 0), new Vector3(200, 0), new Vector3(0, 100),
+			new Vector3(100, 100), new Vector3(200, 100), new Vector3(0, 200), new Vector3(100, 200) };
+		m.normals = new Vector3[8];
+		m.triangles = new[] { 1, 2, 5, 1, 5, 4, 0, 1, 4, 0, 4, 3, 3, 4, 7, 3, 7, 6 };
+		return m;
+	}
+
+	[Fact]
+	public void APathAroundTheInnerCornerIsStraightenedOnTheMesh()
+	{
+		PathFinding pf = new PathFinding(LMesh());
+		List<int> tris = new List<int>();
+		LinkedList<Vector3> path = pf.GetPath(180, 90, 90, 170, tris);
+		Assert.Equal(new[] { new Vector3(180, 90), new Vector3(100, 100), new Vector3(90, 170) }, path);
+		pf.DebugDraw();
+		pf.DebugCaminho(tris, new Vector3(180, 90), new Vector3(90, 170));
+
+		path = pf.GetPath(150, 10, 190, 50);
+		Assert.Equal(new[] { new Vector3(150, 10), new Vector3(190, 50) }, path);
+		pf.DrawPath(path, Color.green);
+		Assert.Null(pf.GetPath(180, 80, 150, 150));
+		Assert.Null(pf.GetPath(150, 150, 180, 80));
+	}
+
+	[Fact]
+	public void APointFindsTheTriangleHoldingItOrNearTheNearestCentre()
+	{
+		PathFinding pf = new PathFinding(LMesh());
+		Assert.Equal(4, pf.FindPolygonInPosition(new Vector3(90, 170)));
+		Assert.Equal(-1, pf.FindPolygonInPosition(new Vector3(190, 190)));
+		Assert.Equal(1, pf.FindPolygonInPosition(new Vector3(210, 120), true));
+		Assert.Equal(5, pf.FindPolygonInPosition(new Vector3(-10, 300), true));
+	}
+
+	[Fact]
+	public void APriorityQueueGivesTheLowestFirstAndEqualsInOrderOfArrival()
+	{
+		PriorityQueue<float, string> q = new PriorityQueue<float, string>();
+		q.Enqueue("c", 3f);
+		q.Enqueue("a", 1f);
+		q.Enqueue("b1", 2f);
+		q.Enqueue("b2", 2f);
+		string got = "";
+		while (!q.IsEmpty)
+			got += q.Dequeue() + " ";
+		Assert.Equal("a b1 b2 c ", got);
+	}
+}
