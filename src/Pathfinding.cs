@@ -367,7 +367,7 @@ public class PathFinding
 			// arestas de aresta do caminho
 			for (int i = 1; i < path.Count; i++)
 			{
-				Vector3[] edge = polyList[path[i-1]].AdjEdge[path[i]];
+				Vector3[] edge = polyList[path[i]].AdjEdge[path[i-1]];
 				L[i] = edge[0];
 				R[i] = edge[1];
 			}

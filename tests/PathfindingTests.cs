@@ -4,14 +4,14 @@ using Xunit;
 
 public class PathfindingTests : Scene
 {
-	// an L of three 100x100 squares, two triangles each, anticlockwise: the arms meet at (100, 100)
+	// an L of three 100x100 squares, two triangles each, wound clockwise as the game's meshes are: the arms meet at (100, 100)
 	public static Mesh LMesh()
 	{
 		Mesh m = new Mesh();
 		m.vertices = new[] { new Vector3(0, 0), new Vector3(100, 0), new Vector3(200, 0), new Vector3(0, 100),
 			new Vector3(100, 100), new Vector3(200, 100), new Vector3(0, 200), new Vector3(100, 200) };
 		m.normals = new Vector3[8];
-		m.triangles = new[] { 1, 2, 5, 1, 5, 4, 0, 1, 4, 0, 4, 3, 3, 4, 7, 3, 7, 6 };
+		m.triangles = new[] { 1, 5, 2, 1, 4, 5, 0, 4, 1, 0, 3, 4, 3, 7, 4, 3, 6, 7 };
 		return m;
 	}
 
