@@ -120,13 +120,13 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		/// <summary>The nearest box collider in the mask's layers that the ray enters within distance; colliders holding the origin are skipped.</summary>
+		/// <summary>The nearest box collider in the mask's layers that the ray enters within distance; triggers and colliders holding the origin are skipped.</summary>
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			RaycastHit2D best = new RaycastHit2D();
 			foreach (BoxCollider2D box in Host.Components.OfType<BoxCollider2D>())
 			{
-				if ((layerMask & (1 << box.gameObject.layer)) == 0 || Object.Dead(box))
+				if ((layerMask & (1 << box.gameObject.layer)) == 0 || box.isTrigger || Object.Dead(box))
 					continue;
 				Vector2 lo = box.min, hi = box.max;
 				if (origin.x > lo.x && origin.x < hi.x && origin.y > lo.y && origin.y < hi.y)
