@@ -618,7 +618,7 @@ public class PlatformControllerPhysics : MonoBehaviour
                 {
                     anim.Play(Animator.StringToHash("Dash"));
                 }
-                if (animState.running) {
+                else if (animState.running) {
 					anim.Play (Animator.StringToHash ("Run"));
 				} else {
 					anim.Play (Animator.StringToHash ("Walk"));
