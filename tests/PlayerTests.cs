@@ -124,6 +124,27 @@ public class PlayerTests : Scene
 	}
 
 	[Fact]
+	public void UpDoesNotClimbOnceThePlayerLeftTheLadder()
+	{
+		Player();
+		Box(0.3f, 3, 1, 6, 0, "PlatformLadder").isTrigger = true;
+		Run(40, "Right");
+		Run(2, "Up");
+		Assert.Equal("Idle", anim.lastPlayed);
+	}
+
+	[Fact]
+	public void AMovingPlatformUnderThePlayerBecomesItsParentUntilItStandsElsewhere()
+	{
+		Player(0, 3);
+		BoxCollider2D lift = Box(0, 2, 2, 0.2f, 8, "PlatformMovingPlatform");
+		Run(30);
+		Assert.Same(lift.transform, p.transform.parent);
+		Run(60, "Right");
+		Assert.Null(p.transform.parent);
+	}
+
+	[Fact]
 	public void DownAndJumpDropThroughAOneWayPlatform()
 	{
 		Player(0, 3);
