@@ -79,25 +79,24 @@ public class DPEntity : MonoBehaviour
 			return null;
 		Vector3 position = transform.position;
 		transform.position = new Vector3(x, y, position.z);
-		bool hit = x - originX + width > e.x - e.originX && y - originY + height > e.y - e.originY
-			&& x - originX < e.x - e.originX + e.width && y - originY < e.y - e.originY + e.height
-			&& (_mask == null && e._mask == null || Hitbox.Collide(e.Hitbox));
+		bool hit = Box.Collide(e.Box) && (_mask == null && e._mask == null || Hitbox.Collide(e.Hitbox));
 		transform.position = position;
 		return hit ? e : null;
 	}
 
-	/// <summary>Its mask, or a plain Mask standing for its box.</summary>
-	private Mask Hitbox
+	/// <summary>A plain Mask standing for its box.</summary>
+	private Mask Box
 	{
 		get
 		{
-			if (_mask != null)
-				return _mask;
 			if (_hitbox == null)
 				_hitbox = new Mask { parent = this };
 			return _hitbox;
 		}
 	}
+
+	/// <summary>Its mask, or else its box.</summary>
+	private Mask Hitbox { get { return _mask != null ? _mask : Box; } }
 
 	public void MoveBy(float x, float y)
 	{
