@@ -74,16 +74,18 @@ public static class Program
 		numbered.screenFlash = new GameObject("ScreenFlash");
 		door.gameObject.AddComponent<DoorKeysPresentation>();
 
-		// the camera follows the player inside the level's bounds
+		// a rig follows the player inside the level's bounds; the camera below it shakes about it
 		CameraBounds bounds = new GameObject("CameraBounds").AddComponent<CameraBounds>();
 		bounds.transform.position = new Vector3(400, -32, 0);
 		bounds.Width = 1600;
 		bounds.Height = 480;
+		GameObject rig = new GameObject("CameraRig");
 		GameObject cam = new GameObject("Camera");
+		cam.transform.parent = rig.transform;
 		cam.AddComponent<Camera>();
 		cam.AddComponent<AdjustZoom>();
 		cam.AddComponent<CamShake>();
-		CameraFollowTarget follow = cam.AddComponent<CameraFollowTarget>();
+		CameraFollowTarget follow = rig.AddComponent<CameraFollowTarget>();
 		follow.target = player.transform;
 		follow.camBounds = bounds;
 

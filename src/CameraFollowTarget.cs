@@ -1,7 +1,7 @@
 using UnityEngine;
 
-/// <summary>The camera follows its target, its view kept inside camBounds.</summary>
-[RequireComponent(typeof(Camera))]
+/// <summary>On the camera's parent (a rig): the rig follows its target, the view of the Camera below it
+/// kept inside camBounds.</summary>
 public class CameraFollowTarget : MonoBehaviour
 {
 	public Transform target;
@@ -13,12 +13,10 @@ public class CameraFollowTarget : MonoBehaviour
 
 	private void Awake()
 	{
-		cam = GetComponent<Camera>();
+		cam = GetComponentsInChildren<Camera>()[0];
 		depth = base.transform.position.z;
 	}
 
-	// LateUpdate runs after the target moved and after coroutines (CamShake puts the local
-	// position back at zero, depth too), and after every CameraBounds has computed its limits in its Start.
 	private void LateUpdate()
 	{
 		Vector3 pos = target.position;

@@ -90,31 +90,43 @@ public class CameraTests : Scene
 		CameraBounds a = Entity("a", 320, 0).gameObject.AddComponent<CameraBounds>();
 		CameraBounds b = Entity("b", 1000, 0).gameObject.AddComponent<CameraBounds>();
 		CamBoundsChange zone = Entity("zone", 600, 50).gameObject.AddComponent<CamBoundsChange>();
-		Camera cam = Cam();
-		cam.transform.position = new Vector3(0, 0, -10);
+		GameObject rig = new GameObject("rig");
+		rig.transform.position = new Vector3(0, 0, -10);
+		Camera cam = Child(rig, "cam").AddComponent<Camera>();
 		cam.orthographicSize = 90f;
-		CameraFollowTarget follow = cam.gameObject.AddComponent<CameraFollowTarget>();
+		CameraFollowTarget follow = rig.AddComponent<CameraFollowTarget>();
 		follow.target = player.transform;
 		follow.camBounds = a;
 		zone.cam = follow;
 		zone.newBounds = b;
 
 		Host.Step();
-		Assert.Equal(new Vector3(160, 90, -10), cam.transform.position);
+		Assert.Equal(new Vector3(160, 90, -10), rig.transform.position);
 		player.transform.position = new Vector3(400, 500, 0);
 		Host.Step();
-		Assert.Equal(new Vector3(400, 90, -10), cam.transform.position);
+		Assert.Equal(new Vector3(400, 90, -10), rig.transform.position);
 
 		player.transform.position = new Vector3(600, 50, 0);
 		Host.Step();
 		Assert.Same(b, follow.camBounds);
+		Vector3 point = new Vector3(840, 90, -10);
 		cam.gameObject.AddComponent<CamShake>();
 		Host.Step();
-		BaseBehavior.MySendMessage("DoShakeCamera", new float[] { 0, 4, 0.05f }, null);
-		for (int i = 0; i < 6; i++)
+		BaseBehavior.MySendMessage("DoShakeCamera", new float[] { 0, 4, 0.2f }, null);
+		Vector3 last = Vector3.zero;
+		bool moved = false;
+		for (int i = 0; i < 10; i++)
 		{
 			Host.Step();
-			Assert.Equal(new Vector3(840, 90, -10), cam.transform.position);
+			Assert.Equal(point, rig.transform.position);
+			Vector3 off = cam.transform.position - point;
+			Assert.Equal(new Vector3(Mathf.Round(off.x), 0, 0), off);
+			Assert.InRange(Mathf.Abs(off.x - last.x), 0f, 4f);
+			moved |= off.x != 0f;
+			last = off;
 		}
+		Assert.True(moved);
+		Frames(4);
+		Assert.Equal(point, cam.transform.position);
 	}
 }
