@@ -113,7 +113,7 @@ public class CameraTests : Scene
 		cam.gameObject.AddComponent<CamShake>();
 		Host.Step();
 		BaseBehavior.MySendMessage("DoShakeCamera", new float[] { 0, 4, 0.2f }, null);
-		Vector3 last = Vector3.zero;
+		Vector3 last = cam.transform.position - point;
 		bool moved = false;
 		for (int i = 0; i < 10; i++)
 		{
