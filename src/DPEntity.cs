@@ -15,6 +15,8 @@ public class DPEntity : MonoBehaviour
 
 	private Mask _mask;
 	private Mask _hitbox;
+	// Where CollideWith places its box and mask; its transform, and so its children, stay put.
+	private Vector3? _placed;
 
 	public Mask mask
 	{
@@ -27,11 +29,11 @@ public class DPEntity : MonoBehaviour
 		}
 	}
 
-	public float x { get { return transform.position.x; } }
+	public float x { get { return (_placed ?? transform.position).x; } }
 
 	public float y
 	{
-		get { return transform.position.y; }
+		get { return (_placed ?? transform.position).y; }
 		set { transform.position = new Vector3(transform.position.x, value, transform.position.z); }
 	}
 
@@ -70,17 +72,16 @@ public class DPEntity : MonoBehaviour
 	}
 
 	/// <summary>
-	/// e, when this entity placed at x, y overlaps its box and, where either has a mask, their
-	/// masks collide; else null.
+	/// e, when this entity's own box and mask, placed at x, y, overlap its box and, where either has
+	/// a mask, their masks collide; else null.
 	/// </summary>
 	public DPEntity CollideWith(DPEntity e, float x, float y)
 	{
 		if (e == this || e == null)
 			return null;
-		Vector3 position = transform.position;
-		transform.position = new Vector3(x, y, position.z);
+		_placed = new Vector3(x, y, transform.position.z);
 		bool hit = Box.Collide(e.Box) && (_mask == null && e._mask == null || Hitbox.Collide(e.Hitbox));
-		transform.position = position;
+		_placed = null;
 		return hit ? e : null;
 	}
 
