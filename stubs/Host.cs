@@ -165,8 +165,7 @@ namespace StandIn
 
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
-			Coroutine c = new Coroutine { owner = owner, methodName = name };
-			c.routine.Push(routine);
+			Coroutine c = new Coroutine { owner = owner, methodName = name, routine = routine };
 			Routines.Add(c);
 			Advance(c);
 			return c;
@@ -175,38 +174,20 @@ namespace StandIn
 		static void Advance(Coroutine c)
 		{
 			c.lastFrame = Time.frameCount;
-			while (c.routine.Count > 0 && !c.done)
+			bool more;
+			try
 			{
-				bool more;
-				try
-				{
-					more = c.routine.Peek().MoveNext();
-				}
-				catch (Exception e)
-				{
-					Console.Error.WriteLine(e);
-					more = false;
-					c.routine.Clear();
-				}
-				if (!more)
-				{
-					if (c.routine.Count > 0)
-						c.routine.Pop();
-					continue;
-				}
-				object current = c.routine.Peek().Current;
-				if (current is WaitForSeconds)
-					c.resumeAt = Time.time + ((WaitForSeconds)current).seconds;
-				else if (current is Coroutine)
-					c.waitFor = (Coroutine)current;
-				else if (current is IEnumerator)
-				{
-					c.routine.Push((IEnumerator)current);
-					continue;
-				}
-				return;
+				more = c.routine.MoveNext();
 			}
-			c.done = true;
+			catch (Exception e)
+			{
+				Console.Error.WriteLine(e);
+				more = false;
+			}
+			if (!more)
+				c.done = true;
+			else if (c.routine.Current is WaitForSeconds)
+				c.resumeAt = Time.time + ((WaitForSeconds)c.routine.Current).seconds;
 		}
 
 		static void RunRoutines()
@@ -215,10 +196,9 @@ namespace StandIn
 			{
 				if (c.done || Object.Dead(c.owner) || Object.Dead(c.owner.gameObject))
 					c.done = true;
-				else if (c.lastFrame < Time.frameCount && Time.time >= c.resumeAt - 1e-5f && (c.waitFor == null || c.waitFor.done))
+				else if (c.lastFrame < Time.frameCount && Time.time >= c.resumeAt - 1e-5f)
 				{
-					c.waitFor = null;
-					if (c.routine.Count == 0)
+					if (c.routine == null)
 					{
 						c.done = true;
 						Call(c.owner, c.methodName, null, false);
@@ -298,7 +278,7 @@ namespace StandIn
 		{
 			for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Component) && t != null; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+					if (f.IsPublic)
 						yield return f;
 		}
 

@@ -31,7 +31,7 @@ public class PlatformTests : Scene
 		for (int i = 0; i < 400 && !ended; i++)
 		{
 			Frames(1);
-			top = Mathf.Max(top, plat.y);
+			top = System.Math.Max(top, plat.y);
 			Assert.InRange(player.bottom - plat.y - 8, -0.4f, 2f);
 		}
 		Assert.True(ended);

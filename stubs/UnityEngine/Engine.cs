@@ -36,7 +36,6 @@ namespace UnityEngine
 			return axes.TryGetValue(name, out value) ? value : 0f;
 		}
 
-		public static bool GetMouseButton(int button) { return button == 0 && mouse; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouse && !prevMouse; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !mouse && prevMouse; }
 	}
@@ -114,8 +113,6 @@ namespace UnityEngine
 	public class ExecuteInEditMode : Attribute { }
 
 	public class HideInInspector : Attribute { }
-
-	public class SerializeField : Attribute { }
 
 	public class RangeAttribute : Attribute
 	{

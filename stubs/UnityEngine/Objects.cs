@@ -31,12 +31,9 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Host.QueueDestroy(obj); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null); }
-		public static Object Instantiate(Object original) { return Host.Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation); }
 
 		public static Object FindObjectOfType(Type type) { return Host.Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !Dead(c)); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 	}
 
 	public class GameObject : Object
@@ -44,8 +41,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 		internal readonly List<Component> components = new List<Component>();
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -100,8 +95,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			SendMessage(methodName, parameter, options);
@@ -117,13 +110,11 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public bool CompareTag(string t) { return gameObject.CompareTag(t); }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(methodName, parameter, options); }
 	}
 
 	public class Behaviour : Component
@@ -147,10 +138,9 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal string methodName;
-		internal Stack<IEnumerator> routine = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal float resumeAt;
 		internal int lastFrame;
-		internal Coroutine waitFor;
 		internal bool done;
 	}
 
@@ -170,14 +160,7 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName)
 		{
 			foreach (Coroutine c in Host.Routines)
-				if (c.owner == this && c.methodName == methodName && c.routine.Count > 0)
-					c.done = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Host.Routines)
-				if (c.owner == this && c.routine.Count > 0)
+				if (c.owner == this && c.methodName == methodName && c.routine != null)
 					c.done = true;
 		}
 
@@ -241,9 +224,6 @@ namespace UnityEngine
 				rotation = rot;
 			}
 		}
-
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public Transform Find(string path)
 		{

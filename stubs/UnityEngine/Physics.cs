@@ -6,10 +6,7 @@ using StandIn;
 
 namespace UnityEngine
 {
-	public class Collider : Component
-	{
-		public bool isTrigger;
-	}
+	public class Collider : Component { }
 
 	public class SphereCollider : Collider
 	{
@@ -27,8 +24,6 @@ namespace UnityEngine
 	{
 		public Vector3 point, normal;
 		public float distance;
-		public Collider collider;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public class Rigidbody : Component
@@ -37,7 +32,6 @@ namespace UnityEngine
 		public Vector3 velocity = Vector3.zero;
 		public bool useGravity = true;
 		public bool freezeRotation;
-		public bool isKinematic;
 		Vector3 force = Vector3.zero;
 
 		public void AddForce(Vector3 f) { force += f; }
@@ -45,11 +39,8 @@ namespace UnityEngine
 
 		internal void Integrate(float dt)
 		{
-			if (!isKinematic)
-			{
-				velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
-				transform.position += velocity * dt;
-			}
+			velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+			transform.position += velocity * dt;
 			force = Vector3.zero;
 		}
 	}
@@ -78,7 +69,6 @@ namespace UnityEngine
 					hitInfo.distance = t;
 					hitInfo.point = origin + dir * t;
 					hitInfo.normal = (hitInfo.point - c).normalized;
-					hitInfo.collider = s;
 				}
 			}
 			return hit;
@@ -101,20 +91,14 @@ namespace UnityEngine
 		Vector2 Center { get { Vector3 s = transform.lossyScale; return (Vector2)transform.position + new Vector2(offset.x * s.x, offset.y * s.y); } }
 	}
 
-	public class Rigidbody2D : Component
-	{
-		public bool isKinematic;
-		public float gravityScale = 1f;
-		public Vector2 velocity = Vector2.zero;
-	}
+	public class Rigidbody2D : Component { }
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point, normal;
+		public Vector2 normal;
 		public float distance;
 
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
@@ -137,7 +121,7 @@ namespace UnityEngine
 					|| !Slab(origin.y, direction.y, lo.y, hi.y, ref enter, ref exit, ref normal, new Vector2(0, 1)))
 					continue;
 				if (best.collider == null || enter < best.distance)
-					best = new RaycastHit2D { collider = box, distance = enter, point = origin + direction * enter, normal = normal };
+					best = new RaycastHit2D { collider = box, distance = enter, normal = normal };
 			}
 			return best;
 		}

@@ -152,7 +152,6 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		static readonly Dictionary<int, string> names = new Dictionary<int, string>();
-		readonly Dictionary<string, int> integers = new Dictionary<string, int>();
 
 		/// <summary>The state that Play was last asked for.</summary>
 		public string lastPlayed;
@@ -166,13 +165,7 @@ namespace UnityEngine
 
 		public void Play(string stateName) { lastPlayed = stateName; }
 		public void Play(int stateNameHash) { lastPlayed = names[stateNameHash]; }
-		public void SetInteger(string name, int value) { integers[name] = value; }
-
-		public int GetInteger(string name)
-		{
-			int value;
-			return integers.TryGetValue(name, out value) ? value : 0;
-		}
+		public void SetInteger(string name, int value) { }
 	}
 
 	public class ParticleSystem : Component
@@ -180,7 +173,6 @@ namespace UnityEngine
 		public bool isPlaying;
 
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class TextMesh : Component
