@@ -80,7 +80,7 @@ public class DPEntity : MonoBehaviour
 		if (e == this || e == null)
 			return null;
 		_placed = new Vector3(x, y, transform.position.z);
-		bool hit = Box.Collide(e.Box) && (_mask == null && e._mask == null || Hitbox.Collide(e.Hitbox));
+		bool hit = Box.Collide(e.Box) && (_mask == null && e._mask == null || Shape.Collide(e.Shape));
 		_placed = null;
 		return hit ? e : null;
 	}
@@ -97,7 +97,7 @@ public class DPEntity : MonoBehaviour
 	}
 
 	/// <summary>Its mask, or else its box.</summary>
-	private Mask Hitbox { get { return _mask != null ? _mask : Box; } }
+	private Mask Shape { get { return _mask != null ? _mask : Box; } }
 
 	public void MoveBy(float x, float y)
 	{
