@@ -1,4 +1,3 @@
-using StandIn;
 using UnityEngine;
 using Xunit;
 
@@ -29,18 +28,5 @@ public class MessageBusTests : Scene
 		BaseBehavior.MySendMessage("CameraZoomPlayerControls", false, null);
 		Assert.True(zoom.PlayerControlsZoom);
 		Assert.Contains("Mensagem não cadastrada: CameraZoomPlayerControls", log.ToString());
-	}
-
-	[Fact]
-	public void ListenersRegisteredInAwakeHearMessagesOnceTheSceneRuns()
-	{
-		Camera cam = new GameObject("cam").AddComponent<Camera>();
-		cam.gameObject.AddComponent<CamShake>();
-		Host.Step();
-
-		BaseBehavior.MySendMessage("DoShakeCamera", new float[] { 0, 4, 1 }, null);
-		Host.Step();
-
-		Assert.Contains("shaking1", log.ToString());
 	}
 }

@@ -22,12 +22,9 @@ public class PathfindingTests : Scene
 		List<int> tris = new List<int>();
 		LinkedList<Vector3> path = pf.GetPath(180, 90, 90, 170, tris);
 		Assert.Equal(new[] { new Vector3(180, 90), new Vector3(100, 100), new Vector3(90, 170) }, path);
-		pf.DebugDraw();
-		pf.DebugCaminho(tris, new Vector3(180, 90), new Vector3(90, 170));
 
 		path = pf.GetPath(150, 10, 190, 50);
 		Assert.Equal(new[] { new Vector3(150, 10), new Vector3(190, 50) }, path);
-		pf.DrawPath(path, Color.green);
 		Assert.Null(pf.GetPath(180, 80, 150, 150));
 		Assert.Null(pf.GetPath(150, 150, 180, 80));
 	}

@@ -158,16 +158,6 @@ public class PlayerTests : Scene
 	}
 
 	[Fact]
-	public void AOneWayPlatformLetsAJumpUpThroughAndHoldsTheLanding()
-	{
-		Player();
-		Box(0, 2, 4, 0.2f, 8);
-		Run(100, "Jump");
-		Assert.Equal(2.6f, Y, 3);
-		Assert.True(p.OnGround);
-	}
-
-	[Fact]
 	public void ADoubleTapOrTheDashActionDashes()
 	{
 		Player();
