@@ -541,9 +541,7 @@ public class PlatformControllerPhysics : MonoBehaviour
             else
             {
                 velocity.x = 0;
-                // Climb speed is scaled by Time.deltaTime here and again in the final move, so it
-                // varies with frame rate: at 60 fps, 160 * (1/60) ≈ 2.7 units per second.
-                velocity.y = cInput.GetAxis("Vertical") * StairClimbSpeed * Time.deltaTime;
+                velocity.y = cInput.GetAxis("Vertical") * StairClimbSpeed;
                 // Eases the player toward the ladder's x at 10 * deltaTime per frame.
                 transform.position = Vector3.Lerp(transform.position, new Vector3(stairCenterX, transform.position.y, transform.position.z), 10f * Time.deltaTime);
             }

@@ -35,8 +35,7 @@ public class TutorialDialog : MonoBehaviour {
 	public void DisplayTutorial(string txt){
 		
 		texto.text = txt;
-		// The "tutorial" coroutine is never stopped. A second call within 6 s restarts the
-		// fade-in, but the first run still starts FadeOut at its own 6 s mark.
+		StopCoroutine("tutorial");
 		StartCoroutine("tutorial");	
 	}
 	

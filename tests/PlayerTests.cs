@@ -112,15 +112,34 @@ public class PlayerTests : Scene
 		Player();
 		Box(0.3f, 3, 1, 6, 0, "PlatformLadder").isTrigger = true;
 		p.OnExitLadder += () => events++;
+		p.StairClimbSpeed = 2f;
 		Run(2, "Up");
 		Assert.Equal("Stair", anim.lastPlayed);
 		Host.SetAxis("Vertical", 1);
 		Run(30);
-		Assert.True(Y > 1.7f);
+		Assert.Equal(1.5f, Y, 1);
 		Assert.Equal(0.3f, X, 2);
 		Run(1, "Jump");
 		Assert.Equal(1, events);
 		Assert.True(p.Velocity.y > 12);
+	}
+
+	[Fact]
+	public void TheClimbIsTheAxisTimesStairClimbSpeedASecondAtAnyFrameRate()
+	{
+		foreach (float step in new[] { 1f / 30f, 1f / 60f })
+		{
+			Host.Clear();
+			Player();
+			Box(0.3f, 3, 1, 6, 0, "PlatformLadder").isTrigger = true;
+			p.StairClimbSpeed = 4f;
+			Host.SetAxis("Vertical", 0.5f);
+			Host.Hold("Up");
+			Frames(2, step);
+			float start = Y;
+			Frames((int)Mathf.Round(1f / step), step);
+			Assert.Equal(2f, Y - start, 2);
+		}
 	}
 
 	[Fact]

@@ -81,7 +81,7 @@ public class ZonesTests : Scene
 	}
 
 	[Fact]
-	public void TheTutorialDialogShowsItsTextForSixSeconds()
+	public void TheTutorialDialogShowsEachTextForSixSecondsFromItsCall()
 	{
 		Image panel = new GameObject("panel").AddComponent<Image>();
 		Text text = Child(panel.gameObject, "Text").AddComponent<Text>();
@@ -99,6 +99,17 @@ public class ZonesTests : Scene
 		Frames(60);
 		Assert.False(panel.enabled);
 		Assert.Equal(0, text.color.a);
+
+		// a second text within 6 s is shown for its own 6 s
+		BaseBehavior.MySendMessage("DisplayTutorial", "Jump!", null);
+		Frames(180);
+		BaseBehavior.MySendMessage("DisplayTutorial", "Dash!", null);
+		Frames(360);
+		Assert.True(panel.enabled);
+		Assert.Equal("Dash!", text.text);
+		Assert.Equal(1, text.color.a);
+		Frames(60);
+		Assert.False(panel.enabled);
 	}
 
 	[Fact]
