@@ -1,7 +1,9 @@
 using UnityEngine;
 
-/// <summary>On the camera's parent (a rig): the rig follows its target, the view of the Camera below it
-/// kept inside camBounds.</summary>
+/// <summary>
+/// On the camera's parent (a rig): the rig follows its target, the view of the Camera below it
+/// kept inside camBounds.
+/// </summary>
 public class CameraFollowTarget : MonoBehaviour
 {
 	public Transform target;
