@@ -29,13 +29,10 @@ public static class Program
 		return e;
 	}
 
-	public static void Main()
+	/// <summary>The player, its feet at x, y, 16 x 32 pixels, its controller tuned in pixels.</summary>
+	public static DPEntity Player(float x, float y)
 	{
-		// ground: its top at y = 0
-		Box("Ground", 400, -16, 1600, 32);
-
-		// the player: feet at its position, 16 x 32 pixels
-		DPEntity player = Entity("Player", "player", null, 0, 0, 16, 32);
+		DPEntity player = Entity("Player", "player", null, x, y, 16, 32);
 		BoxCollider2D box = player.gameObject.AddComponent<BoxCollider2D>();
 		box.size = new Vector2(16, 32);
 		box.offset = new Vector2(0, 16);
@@ -48,6 +45,16 @@ public static class Program
 		controller.wallJumpHeight = 48f;
 		controller.wallJumpHorizontal = 60f;
 		controller.maxVelocityY = 600f;
+		return player;
+	}
+
+	public static void Main()
+	{
+		// ground: its top at y = 0
+		Box("Ground", 400, -16, 1600, 32);
+
+		// the player, feet at the ground's top
+		DPEntity player = Player(0, 0);
 		PlayerKey keys = player.gameObject.AddComponent<PlayerKey>();
 		keys.textfield = new GameObject("KeysText").AddComponent<Text>();
 

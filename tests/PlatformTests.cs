@@ -9,8 +9,8 @@ public class PlatformTests : Scene
 
 	/// <summary>
 	/// A 32x8 lift at 0, 32 going 40 pixels up and back, built as a level builds it (a box
-	/// tagged "PlatformMovingPlatform" on the one-way platform layer), and a 16x32 player with its
-	/// feet at x, y, tuned in pixels as in the example.
+	/// tagged "PlatformMovingPlatform" on the one-way platform layer), and the example's player with
+	/// its feet at x, y.
 	/// </summary>
 	DPEntity Scene(float x, float y)
 	{
@@ -24,17 +24,7 @@ public class PlatformTests : Scene
 		mover = plat.gameObject.AddComponent<PlataformaMove>();
 		mover.pontoA = new Vector3(0, 40, 0);
 		mover.endState2 = PlataformaMove.PlatformState.Stopped;
-		DPEntity player = Entity("player", x, y, 16, 32);
-		player.originX = 8;
-		BoxCollider2D box = player.gameObject.AddComponent<BoxCollider2D>();
-		box.size = new Vector2(16, 32);
-		box.offset = new Vector2(0, 16);
-		player.gameObject.AddComponent<Animator>();
-		PlatformControllerPhysics controller = player.gameObject.AddComponent<PlatformControllerPhysics>();
-		controller.gravity = -900f;
-		controller.walkSpeed = 120f;
-		controller.jumpHeight = 48f;
-		controller.maxVelocityY = 600f;
+		DPEntity player = Program.Player(x, y);
 		player.GetComponent<CharacterController2D>().oneWayPlatformMask = 1 << 8;
 		return player;
 	}
