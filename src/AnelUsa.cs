@@ -59,7 +59,7 @@ public class AnelUsa : MonoBehaviour {
 			Instantiate(fadeout2);
 		yield return new WaitForSeconds(2);
 		Time.timeScale = 1;
-		if (!isFaca)
+		if (isFaca)
 			Application.LoadLevel("EndFaca");
 		else
 			Application.LoadLevel("EndAnel");

@@ -63,7 +63,7 @@ public class CamShake : MonoBehaviour
 			shakeOffset = Vector3.Lerp(-dest, dest, Random.value);
 			shakeOffset.x = Mathf.Round(shakeOffset.x * force);
 			shakeOffset.y = Mathf.Round(shakeOffset.y * force);
-			base.transform.localPosition += shakeOffset;
+			base.transform.localPosition = shakeOffset;
 			yield return null;
 		}
 		base.transform.localPosition = Vector3.zero;
@@ -94,7 +94,7 @@ public class CamShake : MonoBehaviour
 			shakeOffset = Vector3.Lerp(shakeOffset, shakeOffset2, Random.value);
 			shakeOffset.x = Mathf.Round(shakeOffset.x * force);
 			shakeOffset.y = Mathf.Round(shakeOffset.y * force);
-			base.transform.localPosition += shakeOffset;
+			base.transform.localPosition = shakeOffset;
 			yield return null;
 		}
 		base.transform.localPosition = Vector3.zero;

@@ -195,10 +195,10 @@ public class DPStaticImage : MonoBehaviour
 		uv[3] = new Vector2(1, 1);
 		
 		Vector4[] tangents = new Vector4[4];
-		tangents[0] = new Vector4(1.0f, 1.0f, 1.0f, 1.0f);
-		tangents[1] = new Vector4(1.0f, 1.0f, 1.0f, 1.0f);
-		tangents[2] = new Vector4(1.0f, 1.0f, 1.0f, 1.0f);
-		tangents[3] = new Vector4(1.0f, 1.0f, 1.0f, 1.0f);
+		tangents[0] = new Vector4(1.0f, 0.0f, 0.0f, -1.0f);
+		tangents[1] = new Vector4(1.0f, 0.0f, 0.0f, -1.0f);
+		tangents[2] = new Vector4(1.0f, 0.0f, 0.0f, -1.0f);
+		tangents[3] = new Vector4(1.0f, 0.0f, 0.0f, -1.0f);
 		
 		mesh.vertices = vertices;
 		mesh.normals = normals;

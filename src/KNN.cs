@@ -60,7 +60,7 @@ public class KNN{
 			{
 				for (int j = 0; j < data[i].features.Length; j++)
 				{
-					data[i].features[j] = (data[i].features[j] - minValues[j])/(maxValues[j] - minValues[j]);
+					data[i].features[j] = maxValues[j] == minValues[j] ? 0 : (data[i].features[j] - minValues[j])/(maxValues[j] - minValues[j]);
 				}
 			}
 		}
@@ -84,7 +84,7 @@ public class KNN{
 		{
 			for (int i = 0; i < inputData.Length; i++)
 			{
-				inputData[i] = (inputData[i] - minValues[i])/(maxValues[i] - minValues[i]);
+				inputData[i] = maxValues[i] == minValues[i] ? 0 : (inputData[i] - minValues[i])/(maxValues[i] - minValues[i]);
 			}
 		}
 		label 	= new int[n];

@@ -331,7 +331,7 @@ public class MousePaint : MonoBehaviour
             Vector3 dist = pos - mousePositions.PeekFromBack();
             Vector3 backPos = mousePositions.PeekFromBack();
             int divisor = (int)dist.magnitude / DistanceToInterpolate;
-            for (int i = 0; i < divisor; i++)
+            for (int i = 1; i < divisor; i++)
             {
                 Vector3 newPos = Vector3.Lerp(backPos, pos, i * (DistanceToInterpolate / dist.magnitude));
                 if (UsePaintAmount)

@@ -7,6 +7,7 @@ public class MoveParaPosicaoQuandoPerto : MonoBehaviour {
 	private Vector3 Origem;
 	public Vector3 OrigemOffset = Vector3.zero;
 	private Vector3 Destino;
+	private Vector3 Inicio;
 	
 	private DPEntity player;
 	
@@ -34,6 +35,7 @@ public class MoveParaPosicaoQuandoPerto : MonoBehaviour {
 		
 		Destino = realBlock.transform.position;
 		Origem = Destino + OrigemOffset;
+		Inicio = Origem;
 		
 		realBlock.transform.position =Origem;
 		
@@ -50,6 +52,7 @@ public class MoveParaPosicaoQuandoPerto : MonoBehaviour {
 			if(!ativa)
 			{
 				timer= 0;
+				Inicio = realBlock.transform.position;
 				GetComponent<AudioSource>().Play();
 			}
 			
@@ -60,6 +63,7 @@ public class MoveParaPosicaoQuandoPerto : MonoBehaviour {
 			if(ativa)
 			{
 				timer= 0;
+				Inicio = realBlock.transform.position;
 				GetComponent<AudioSource>().Play();
 			}
 			ativa = false;
@@ -86,7 +90,7 @@ public class MoveParaPosicaoQuandoPerto : MonoBehaviour {
 			return;
 		}
 		
-		realBlock.transform.position = Vector3.Lerp(Origem,Destino,func(t));
+		realBlock.transform.position = Vector3.Lerp(Inicio,Destino,func(t));
 	}
 	
 	private void MoveParaOrigem()
@@ -100,7 +104,7 @@ public class MoveParaPosicaoQuandoPerto : MonoBehaviour {
 			return;
 		}
 		
-		realBlock.transform.position = Vector3.Lerp(Destino,Origem,func(t));
+		realBlock.transform.position = Vector3.Lerp(Inicio,Origem,func(t));
 	}
 	
 	void OnDrawGizmos()

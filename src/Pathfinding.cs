@@ -141,7 +141,8 @@ public class PathFinding
 			path = new List<int>();
 
 		// acha o caminho nos poligonos e depois acha o caminho nos pontos
-		GetPathNode(p0, p1, path);
+		if(!GetPathNode(p0, p1, path))
+			return null;
 		LinkedList<Vector3> path1 = FunnelAlgorithm(path, pAux1, pAux2);
 		return path1;
 	}
@@ -196,8 +197,9 @@ public class PathFinding
 				float g = Heuristic(q, curr) + polyList[curr].custo + polyList[q].g;
 
 				// se ele ja esta no aberto ou no fechado e seu valor é melhorada ignora elel
-				if(polyList[curr].isInOpen || (polyList[curr].isInClosed && polyList[curr].g <= g))
+				if((polyList[curr].isInOpen || polyList[curr].isInClosed) && polyList[curr].g <= g)
 					continue;
+				float oldF = polyList[curr].f;
 
 				// atualiza valores do poligono
 				polyList[curr].parent = q;
@@ -216,6 +218,10 @@ public class PathFinding
 					openlist.Enqueue(curr, polyList[curr].f);
 					polyList[curr].isInOpen = true;
 				}
+				else
+				{
+					openlist.Replace(curr, oldF, polyList[curr].f);
+				}
 			}
 
 			polyList[q].isInClosed = true;
@@ -225,6 +231,8 @@ public class PathFinding
 		int r = end;
 		if(iter > maxIter)
 			r = openlist.Dequeue();
+		else if(r != start && polyList[r].parent == -1)
+			return false;
 		while(r != -1)
 		{
 			path.Insert(0, (r));
@@ -237,7 +245,7 @@ public class PathFinding
 	{
 		Vector3 dist = polyList[a].center - polyList[b].center;
 
-		return Vector3.Dot(dist, dist);
+		return dist.magnitude;
 	}
 
 	// desenha o path finding navmesh
@@ -413,7 +421,7 @@ public class PathFinding
 						{
 							// Nesse caso nos sobrepassamos a corda, temos que criar uma corda atras
 							// a corda atras eh a que estava no vetor pr pra pl
-							if(!LPath.Last.Equals(pr))
+							if(!LPath.Last.Value.Equals(pr))
 							{
 							LPath.AddLast(pr);
 							}
@@ -441,7 +449,7 @@ public class PathFinding
 						}
 						else
 						{
-							if(!LPath.Last.Equals(pl))
+							if(!LPath.Last.Value.Equals(pl))
 							{
 								LPath.AddLast(pl);
 							}

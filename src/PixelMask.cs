@@ -51,7 +51,7 @@ public class PixelMask : Hitbox
 	
 	public int GetPixel(int x, int y)
 	{
-		return pixelData[y*MaskWidth + x].a > 0.5f ? 1 : 0;
+		return pixelData[y*MaskWidth + x].a > 127 ? 1 : 0;
 	}
 
     protected static Rect _rect = new Rect(0, 0, 0, 0);
@@ -299,8 +299,8 @@ public class PixelMask : Hitbox
                 int pixelLoc = ((y2 + yvalue) * MaskWidth + (xvalue + x2));
                 bool a1 = false;
                 bool a2 = false;
-                a1 = (other.pixelData[OtherPixelLoc].a - firstAlphaThreshold >= 0);
-                a2 = (pixelData[pixelLoc].a - secondAlphaThreshold >= 0);
+                a1 = (other.pixelData[OtherPixelLoc].a - secondAlphaThreshold >= 0);
+                a2 = (pixelData[pixelLoc].a - firstAlphaThreshold >= 0);
                 if (a1 && a2)
                 {
                     return true;

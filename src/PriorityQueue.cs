@@ -43,6 +43,7 @@ public class PriorityQueue<P, V>
 	{
 		LinkedList<V> items = list[oldPriority];
 		items.Remove(value);
+		if (items.Count == 0) list.Remove(oldPriority);
 		Enqueue(value, newPriority);
 	}
 	public bool IsEmpty

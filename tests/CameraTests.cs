@@ -112,21 +112,19 @@ public class CameraTests : Scene
 		Vector3 point = new Vector3(840, 90, -10);
 		cam.gameObject.AddComponent<CamShake>();
 		Host.Step();
-		BaseBehavior.MySendMessage("DoShakeCamera", new float[] { 0, 4, 0.2f }, null);
-		Vector3 last = cam.transform.position - point;
+		BaseBehavior.MySendMessage("DoShakeCamera", new float[] { 0, 4, 2f }, null);
 		bool moved = false;
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < 110; i++)
 		{
 			Host.Step();
 			Assert.Equal(point, rig.transform.position);
 			Vector3 off = cam.transform.position - point;
 			Assert.Equal(new Vector3(Mathf.Round(off.x), 0, 0), off);
-			Assert.InRange(Mathf.Abs(off.x - last.x), 0f, 4f);
+			Assert.InRange(Mathf.Abs(off.x), 0f, 4f);
 			moved |= off.x != 0f;
-			last = off;
 		}
 		Assert.True(moved);
-		Frames(4);
+		Frames(12);
 		Assert.Equal(point, cam.transform.position);
 	}
 }

@@ -53,7 +53,7 @@ public class ItemsTests : Scene
 		Assert.Single(Made.Copies("fade"));
 		Assert.Equal("", Application.loadedLevelName);
 		Frames(480);
-		Assert.Equal("EndFaca", Application.loadedLevelName);
+		Assert.Equal("EndAnel", Application.loadedLevelName);
 		Assert.Equal(1, Time.timeScale);
 	}
 

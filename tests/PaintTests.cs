@@ -64,9 +64,8 @@ public class PaintTests : Scene
 		Assert.Same(paint.GetMask(0), copy.GetComponent<DPEntity>().mask);
 		Assert.Same(paint.GetMeshRev(), copy.GetComponent<MeshFilter>().sharedMesh);
 		string all = string.Join(",", ev);
-		Assert.StartsWith("enter,start,paint(110.0, 110.0, 0.0),copy(321.0, 10.0, 0.0),start", all);
-		Assert.Contains("paint(114.0, 110.0, 0.0),copy(317.0, 10.0, 0.0)", all);
-		Assert.EndsWith("paint(120.0, 110.0, 0.0),copy(311.0, 10.0, 0.0),end,copy end,exit", all);
+		Assert.Equal("enter,start,paint(110.0, 110.0, 0.0),copy(321.0, 10.0, 0.0),start,paint(114.0, 110.0, 0.0),copy(317.0, 10.0, 0.0),"
+			+ "paint(120.0, 110.0, 0.0),copy(311.0, 10.0, 0.0),end,copy end,exit", all);
 
 		BaseBehavior.MySendMessage("DisableMousePaint", null, null);
 		Mouse(110, 125, true);

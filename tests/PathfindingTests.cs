@@ -27,6 +27,12 @@ public class PathfindingTests : Scene
 		Assert.Equal(new[] { new Vector3(150, 10), new Vector3(190, 50) }, path);
 		Assert.Null(pf.GetPath(180, 80, 150, 150));
 		Assert.Null(pf.GetPath(150, 150, 180, 80));
+
+		Mesh two = new Mesh();
+		two.vertices = new[] { new Vector3(0, 0), new Vector3(0, 10), new Vector3(10, 0), new Vector3(20, 0), new Vector3(20, 10), new Vector3(30, 0) };
+		two.normals = new Vector3[6];
+		two.triangles = new[] { 0, 1, 2, 3, 4, 5 };
+		Assert.Null(new PathFinding(two).GetPath(2, 2, 22, 2));
 	}
 
 	[Fact]
@@ -43,8 +49,9 @@ public class PathfindingTests : Scene
 	public void APriorityQueueGivesTheLowestFirstAndEqualsInOrderOfArrival()
 	{
 		PriorityQueue<float, string> q = new PriorityQueue<float, string>();
-		q.Enqueue("c", 3f);
+		q.Enqueue("c", 0f);
 		q.Enqueue("a", 1f);
+		q.Replace("c", 0f, 3f);
 		q.Enqueue("b1", 2f);
 		q.Enqueue("b2", 2f);
 		string got = "";
