@@ -19,7 +19,7 @@ public class AdjustZoom : MonoBehaviour
 
 	private void Start()
 	{
-		GetComponent<Camera>().orthographicSize = UsedScreenHeight / (float)(2 * ZoomValue);
+		GetComponent<Camera>().orthographicSize = UsedScreenHeight / (2 * ZoomValue);
 	}
 
 	private void CameraZoomPlayerControls(bool val)
@@ -51,22 +51,22 @@ public class AdjustZoom : MonoBehaviour
 				zoom = !zoom;
 			}
 		}
-		float num = UsedScreenHeight / (float)(2 * ZoomValue);
-		float num2 = UsedScreenHeight / 2f;
+		float zoomedSize = UsedScreenHeight / (2 * ZoomValue);
+		float fullSize = UsedScreenHeight / 2f;
 		if (zoom)
 		{
-			GetComponent<Camera>().orthographicSize = Mathf.Lerp(GetComponent<Camera>().orthographicSize, num, 0.1f);
-			if (GetComponent<Camera>().orthographicSize < num + 1f)
+			GetComponent<Camera>().orthographicSize = Mathf.Lerp(GetComponent<Camera>().orthographicSize, zoomedSize, 0.1f);
+			if (GetComponent<Camera>().orthographicSize < zoomedSize + 1f)
 			{
-				GetComponent<Camera>().orthographicSize = num;
+				GetComponent<Camera>().orthographicSize = zoomedSize;
 			}
 		}
 		else
 		{
-			GetComponent<Camera>().orthographicSize = Mathf.Lerp(GetComponent<Camera>().orthographicSize, num2, 0.1f);
-			if (GetComponent<Camera>().orthographicSize > num2 - 1f)
+			GetComponent<Camera>().orthographicSize = Mathf.Lerp(GetComponent<Camera>().orthographicSize, fullSize, 0.1f);
+			if (GetComponent<Camera>().orthographicSize > fullSize - 1f)
 			{
-				GetComponent<Camera>().orthographicSize = num2;
+				GetComponent<Camera>().orthographicSize = fullSize;
 			}
 		}
 	}

@@ -7,32 +7,32 @@ public class BaseBehavior : MonoBehaviour
 
 	public static void AddListener(GameObject go, string method)
 	{
-		List<GameObject> value = null;
-		if (listeners.TryGetValue(method, out value))
+		List<GameObject> objects = null;
+		if (listeners.TryGetValue(method, out objects))
 		{
-			value.Add(go);
+			objects.Add(go);
 			return;
 		}
-		value = new List<GameObject>();
-		value.Add(go);
-		listeners.Add(method, value);
+		objects = new List<GameObject>();
+		objects.Add(go);
+		listeners.Add(method, objects);
 	}
 
 	public static void RemoveListener(GameObject go, string method)
 	{
-		List<GameObject> value = null;
-		if (listeners.TryGetValue(method, out value))
+		List<GameObject> objects = null;
+		if (listeners.TryGetValue(method, out objects))
 		{
-			value.Remove(go);
+			objects.Remove(go);
 		}
 	}
 
 	public static void MySendMessage(string method, object param, Component Sender)
 	{
-		List<GameObject> value;
-		if (listeners.TryGetValue(method, out value))
+		List<GameObject> objects;
+		if (listeners.TryGetValue(method, out objects))
 		{
-			foreach (GameObject item in value)
+			foreach (GameObject item in objects)
 			{
 				item.BroadcastMessage(method, param, SendMessageOptions.DontRequireReceiver);
 			}
@@ -52,7 +52,7 @@ public class BaseBehavior : MonoBehaviour
 			{
 				text = text + item.gameObject.name + ", ";
 			}
-			Debug.Log(string.Empty + listener.Key + " = " + text);
+			Debug.Log(listener.Key + " = " + text);
 		}
 	}
 

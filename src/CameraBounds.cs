@@ -26,26 +26,26 @@ public class CameraBounds : MonoBehaviour
 	{
 		dpe = GetComponent<DPEntity>();
 		dpe.type = "CameraBounds";
-		MinX = base.transform.position.x - (float)(Width / 2);
+		MinX = base.transform.position.x - Width / 2;
 		MinY = base.transform.position.y;
-		MaxX = base.transform.position.x + (float)(Width / 2);
-		MaxY = base.transform.position.y + (float)Height;
+		MaxX = base.transform.position.x + Width / 2;
+		MaxY = base.transform.position.y + Height;
 	}
 
 	private void OnDrawGizmos()
 	{
-		float num = base.transform.position.x - (float)(Width / 2);
-		float y = base.transform.position.y;
-		float num2 = base.transform.position.x + (float)(Width / 2);
-		float num3 = base.transform.position.y + (float)Height;
-		Vector3 vector = new Vector3(num, y, 0f);
-		Vector3 vector2 = new Vector3(num2, y, 0f);
-		Vector3 vector3 = new Vector3(num2, num3, 0f);
-		Vector3 vector4 = new Vector3(num, num3, 0f);
+		float minX = base.transform.position.x - Width / 2;
+		float minY = base.transform.position.y;
+		float maxX = base.transform.position.x + Width / 2;
+		float maxY = base.transform.position.y + Height;
+		Vector3 bottomLeft = new Vector3(minX, minY, 0f);
+		Vector3 bottomRight = new Vector3(maxX, minY, 0f);
+		Vector3 topRight = new Vector3(maxX, maxY, 0f);
+		Vector3 topLeft = new Vector3(minX, maxY, 0f);
 		Gizmos.color = Color.magenta;
-		Gizmos.DrawLine(vector, vector2);
-		Gizmos.DrawLine(vector2, vector3);
-		Gizmos.DrawLine(vector3, vector4);
-		Gizmos.DrawLine(vector4, vector);
+		Gizmos.DrawLine(bottomLeft, bottomRight);
+		Gizmos.DrawLine(bottomRight, topRight);
+		Gizmos.DrawLine(topRight, topLeft);
+		Gizmos.DrawLine(topLeft, bottomLeft);
 	}
 }
