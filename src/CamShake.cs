@@ -50,14 +50,13 @@ public class CamShake : MonoBehaviour
 		float dir = shakeParams[0];
 		float force = shakeParams[1];
 		float duration = shakeParams[2];
-		float cos = Mathf.Cos(dir * ((float)Mathf.PI / 180f));
-		float sin = Mathf.Sin(dir * ((float)Mathf.PI / 180f));
+		float cos = Mathf.Cos(dir * Mathf.Deg2Rad);
+		float sin = Mathf.Sin(dir * Mathf.Deg2Rad);
 		Vector3 dest = new Vector3(0f, 0f, 0f);
 		dest.x = cos;
 		dest.y = sin;
 		float time = 0f;
-		float timer = duration;
-		while (time < timer)
+		while (time < duration)
 		{
 			time += Time.deltaTime;
 			shakeOffset = Vector3.Lerp(-dest, dest, Random.value);
@@ -76,8 +75,8 @@ public class CamShake : MonoBehaviour
 		float dir = shakeParams[0];
 		float force = shakeParams[1];
 		float duration = shakeParams[2];
-		float cos = Mathf.Cos(dir * ((float)Mathf.PI / 180f));
-		float sin = Mathf.Sin(dir * ((float)Mathf.PI / 180f));
+		float cos = Mathf.Cos(dir * Mathf.Deg2Rad);
+		float sin = Mathf.Sin(dir * Mathf.Deg2Rad);
 		Vector3 dest = new Vector3(0f, 0f, 0f);
 		Vector3 dest2 = new Vector3(0f, 0f, 0f);
 		dest.x = cos;
@@ -85,8 +84,7 @@ public class CamShake : MonoBehaviour
 		dest2.x = sin;
 		dest2.y = cos;
 		float time = 0f;
-		float timer = duration;
-		while (time < timer)
+		while (time < duration)
 		{
 			time += Time.deltaTime;
 			shakeOffset = Vector3.Lerp(-dest, dest, Random.value);

@@ -68,7 +68,7 @@ public class FauxGravityAttractor : MonoBehaviour {
 			}
 		}
 		
-		downVec/=(float)nhits;
+		downVec/=nhits;
 		
 		gravityUp = downVec;
 		gravityUp.Normalize();

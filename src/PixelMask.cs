@@ -159,37 +159,36 @@ public class PixelMask : Hitbox
         Rectangle rec = clipRect(_rec2);
         if (rec == null)
             return false;
-        rect.x = (float)rec.x;
-        rect.y = (float)rec.y;
-        rect.width = (float)rec.width;
-        rect.height = (float)rec.height;
+        rect.x = rec.x;
+        rect.y = rec.y;
+        rect.width = rec.width;
+        rect.height = rec.height;
         _boundingBox.x = 0f;
         _boundingBox.y = 0f;
-        _boundingBox.width = (float)this._width;
-        _boundingBox.height = (float)this._height;
-        Rectangle boundingBox = _boundingBox;
-        if (!rec.intersects(boundingBox))
+        _boundingBox.width = this._width;
+        _boundingBox.height = this._height;
+        if (!rec.intersects(_boundingBox))
         {
             return false;
         }
-        this.diff = rec.intersection2(boundingBox, this.diff);
-        rect.x = (float)this.diff.x;
-        rect.y = (float)this.diff.y;
-        rect.width = (float)this.diff.width;
-        rect.height = (float)this.diff.height;
-        int xmin = (int)System.Math.Round((double)rect.x);
-        int ymin = (int)System.Math.Round((double)rect.y);
-        int xmax = (int)System.Math.Round((double)(rect.x + rect.width));
-        int ymax = (int)System.Math.Round((double)(rect.y + rect.height));
-        int _xdiffsq = 0, _ydiffsq = 0;
+        this.diff = rec.intersection2(_boundingBox, this.diff);
+        rect.x = this.diff.x;
+        rect.y = this.diff.y;
+        rect.width = this.diff.width;
+        rect.height = this.diff.height;
+        int xmin = (int)System.Math.Round(rect.x);
+        int ymin = (int)System.Math.Round(rect.y);
+        int xmax = (int)System.Math.Round(rect.x + rect.width);
+        int ymax = (int)System.Math.Round(rect.y + rect.height);
+        int xdiff = 0, ydiff = 0;
         for (int pixelx = xmin; pixelx < xmax; pixelx++)
         {
             for (int pixely = ymin; pixely < ymax; pixely++)
             {
                 int pixelLoc = pixely * this.MaskWidth + pixelx;
-                _xdiffsq = (int)pixelx - center_x;
-                _ydiffsq = (int)pixely - center_y;
-                if (_xdiffsq * _xdiffsq + _ydiffsq * _ydiffsq > radiuspow)
+                xdiff = pixelx - center_x;
+                ydiff = pixely - center_y;
+                if (xdiff * xdiff + ydiff * ydiff > radiuspow)
                 {
                     continue;
                 }
@@ -216,24 +215,24 @@ public class PixelMask : Hitbox
         var rec = clipRect(_rec2);
         if (rec == null)
             return false;
-        rect.x = (float)rec.x;
-        rect.y = (float)rec.y;
-        rect.width = (float)rec.width;
-        rect.height = (float)rec.height; 
+        rect.x = rec.x;
+        rect.y = rec.y;
+        rect.width = rec.width;
+        rect.height = rec.height; 
         _boundingBox.x = _boundingBox.y = 0;
-        _boundingBox.width = (float)_width;
-        _boundingBox.height = (float)_height;
+        _boundingBox.width = _width;
+        _boundingBox.height = _height;
         if (!rec.intersects(_boundingBox))
 			return false;
         this.diff = rec.intersection2(_boundingBox, this.diff);
-        rect.x = (float)this.diff.x;
-        rect.y = (float)this.diff.y;
-        rect.width = (float)this.diff.width;
-        rect.height = (float)this.diff.height;
-        int xmin = (int)System.Math.Round((double)rect.x);
-        int ymin = (int)System.Math.Round((double)rect.y);
-        int xmax = (int)System.Math.Round((double)(rect.x + rect.width));
-        int ymax = (int)System.Math.Round((double)(rect.y + rect.height));
+        rect.x = this.diff.x;
+        rect.y = this.diff.y;
+        rect.width = this.diff.width;
+        rect.height = this.diff.height;
+        int xmin = (int)System.Math.Round(rect.x);
+        int ymin = (int)System.Math.Round(rect.y);
+        int xmax = (int)System.Math.Round(rect.x + rect.width);
+        int ymax = (int)System.Math.Round(rect.y + rect.height);
 
         for (int pixelx = xmin; pixelx < xmax; pixelx++)
         {
@@ -264,20 +263,18 @@ public class PixelMask : Hitbox
         _rectB.y = secondBitmapDataPoint.y;
         _rectB.width = other._width;
         _rectB.height = other._height;
-        var _rA = _rectA;
-        var _rB = _rectB;
-        _rB.x -= firstPoint.x;
-        _rB.y -= firstPoint.y;
-        _rA.x -= secondBitmapDataPoint.x;
-        _rA.y -= secondBitmapDataPoint.y;
-        _recB2.x = _rB.x;
-        _recB2.y = _rB.y;
-        _recB2.width = _rB.width;
-        _recB2.height = _rB.height;
-        _recA2.x = _rA.x;
-        _recA2.y = _rA.y;
-        _recA2.width = _rA.width;
-        _recA2.height = _rA.height;
+        _rectB.x -= firstPoint.x;
+        _rectB.y -= firstPoint.y;
+        _rectA.x -= secondBitmapDataPoint.x;
+        _rectA.y -= secondBitmapDataPoint.y;
+        _recB2.x = _rectB.x;
+        _recB2.y = _rectB.y;
+        _recB2.width = _rectB.width;
+        _recB2.height = _rectB.height;
+        _recA2.x = _rectA.x;
+        _recA2.y = _rectA.y;
+        _recA2.width = _rectA.width;
+        _recA2.height = _rectA.height;
         var recB = clipRect(_recB2);
         var recA = other.clipRect(_recA2);
         if (recB == null || recA == null)
@@ -285,22 +282,20 @@ public class PixelMask : Hitbox
         bool same_size = (recB.width == recA.width) && (recB.height == recA.height);
         if (!same_size)
             Debug.Break();
-        int x1 = (int)System.Math.Round((double)recA.x);
-        int y1 = (int)System.Math.Round((double)recA.y);
-        int x2 = (int)System.Math.Round((double)recB.x);
-        int y2 = (int)System.Math.Round((double)recB.y);
-        int width = (int)System.Math.Round((double)recB.width);
-        int rec_height = (int)System.Math.Round((double)recB.height);
+        int x1 = (int)System.Math.Round(recA.x);
+        int y1 = (int)System.Math.Round(recA.y);
+        int x2 = (int)System.Math.Round(recB.x);
+        int y2 = (int)System.Math.Round(recB.y);
+        int width = (int)System.Math.Round(recB.width);
+        int rec_height = (int)System.Math.Round(recB.height);
         for (int xvalue = 0; xvalue < width; xvalue++)
         {
             for (int yvalue = 0; yvalue < rec_height; yvalue++)
             {
                 int OtherPixelLoc = ((y1 + yvalue) * other.MaskWidth + (xvalue + x1));
                 int pixelLoc = ((y2 + yvalue) * MaskWidth + (xvalue + x2));
-                bool a1 = false;
-                bool a2 = false;
-                a1 = (other.pixelData[OtherPixelLoc].a - secondAlphaThreshold >= 0);
-                a2 = (pixelData[pixelLoc].a - firstAlphaThreshold >= 0);
+                bool a1 = (other.pixelData[OtherPixelLoc].a - secondAlphaThreshold >= 0);
+                bool a2 = (pixelData[pixelLoc].a - firstAlphaThreshold >= 0);
                 if (a1 && a2)
                 {
                     return true;

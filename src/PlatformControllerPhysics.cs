@@ -282,7 +282,7 @@ public class PlatformControllerPhysics : MonoBehaviour
         // platform hit within rayDistance is enough to allow dropping.
         for (int i = 0; i <= rayCount; i++)
         {
-            float t = (float)i / (float)rayCount;
+            float t = (float)i / rayCount;
 
             Debug.DrawRay(cctrlr.getRaycastOrigin(t), 1f * Vector3.down, Color.blue);
 
