@@ -62,7 +62,7 @@ public class PlataformaMove : MonoBehaviour {
 		transform.position = new Vector3(
 			Mathf.RoundToInt(transform.position.x), 
 			Mathf.RoundToInt(transform.position.y), 
-			(float)Mathf.RoundToInt(transform.position.z)
+			Mathf.RoundToInt(transform.position.z)
 		);
 
 		
@@ -94,8 +94,8 @@ public class PlataformaMove : MonoBehaviour {
 		if(player != null)
 		{
 			
-			PlatformControllerPhysics leader = player.GetComponent<PlatformControllerPhysics>();
-			if (leader.Velocity.y <= 0 && player.bottom >= entity.bottom)
+			PlatformControllerPhysics controller = player.GetComponent<PlatformControllerPhysics>();
+			if (controller.Velocity.y <= 0 && player.bottom >= entity.bottom)
 			{
 				while (entity.CollideWith(player, entity.x, entity.y) != null) {player.y ++;}
 				player.transform.parent = this.gameObject.transform;
@@ -130,7 +130,7 @@ public class PlataformaMove : MonoBehaviour {
 			anim.SetInteger("state", 1);
 			
 			Vector3 targetDir = (pontoA+startPos) - tranf.position;
-			Vector3 aDir = (pontoB+startPos) - tranf.position;
+			Vector3 fromDir = (pontoB+startPos) - tranf.position;
 
 			if (targetDir.magnitude < 2.0f)
 			{
@@ -140,7 +140,7 @@ public class PlataformaMove : MonoBehaviour {
 			else
 			{
 				float multiplicator = Mathf.Clamp(targetDir.magnitude, 0.2f, distanceToReduceSpeed) / distanceToReduceSpeed;
-				float multiplicator2 = Mathf.Clamp(aDir.magnitude, 0.2f, distanceToReduceSpeed) / distanceToReduceSpeed;
+				float multiplicator2 = Mathf.Clamp(fromDir.magnitude, 0.2f, distanceToReduceSpeed) / distanceToReduceSpeed;
 				multiplicator = Mathf.Min(multiplicator, multiplicator2);
 				
 				Vector3 newPos = Vector3.MoveTowards(tranf.position, pontoA+startPos, multiplicator * speed * Time.deltaTime) - tranf.position;
@@ -153,7 +153,7 @@ public class PlataformaMove : MonoBehaviour {
 			anim.SetInteger("state", 2);
 
 			Vector3 targetDir = (pontoB+startPos) - tranf.position;
-			Vector3 aDir = (pontoA+startPos) - tranf.position;
+			Vector3 fromDir = (pontoA+startPos) - tranf.position;
 
 			if (targetDir.magnitude < 2.0f)
 			{
@@ -172,7 +172,7 @@ public class PlataformaMove : MonoBehaviour {
 			else
 			{
 				float multiplicator = Mathf.Clamp(targetDir.magnitude, 0.2f, distanceToReduceSpeed) / distanceToReduceSpeed;
-				float multiplicator2 = Mathf.Clamp(aDir.magnitude, 0.2f, distanceToReduceSpeed) / distanceToReduceSpeed;
+				float multiplicator2 = Mathf.Clamp(fromDir.magnitude, 0.2f, distanceToReduceSpeed) / distanceToReduceSpeed;
 				multiplicator = Mathf.Min(multiplicator, multiplicator2);
 				
 				Vector3 newPos = Vector3.MoveTowards(tranf.position, pontoB+startPos, multiplicator * speed * Time.deltaTime) - tranf.position;
