@@ -18,8 +18,7 @@ public class DPSoundManager : MonoBehaviour {
 		{
 			if(_instance == null)
 			{
-				DPSoundManager dp = GameObject.FindObjectOfType(typeof(DPSoundManager)) as DPSoundManager;
-				_instance = dp;
+				_instance = GameObject.FindObjectOfType(typeof(DPSoundManager)) as DPSoundManager;
 				if(_instance == null)
 				{
 					UnityEngine.Debug.Log("Adicione o DPSoundManager à cena.");
@@ -244,8 +243,7 @@ public class DPSoundManager : MonoBehaviour {
 		SoundSet set = null;
 		if(audioSets.TryGetValue(setName, out set))
 		{
-			AudioClip clip = null;
-			clip = set.clips[0];
+			AudioClip clip = set.clips[0];
 			if(clip != null)
 			{
 				AudioSource source = audioSources[setName];

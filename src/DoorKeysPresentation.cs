@@ -15,9 +15,9 @@ public class DoorKeysPresentation : MonoBehaviour {
 		spTxt = transform.Find ("spriteMsg").GetComponent<SpriteRenderer>();
 		dpe = transform.Find("Barreira").GetComponent<DPEntity>();
 		dk = GetComponent<NumberedDoor>();
-		dk.OnPlayerEnterTerminal += new NumberedDoor.ActionEvent(HandleOnPlayerEnter);
-		dk.OnPlayerExitTerminal += new NumberedDoor.ActionEvent(HandleOnPlayerExit);
-		dk.OnOpenDoor += new NumberedDoor.ActionEvent(HandleOnDoorOpen);
+		dk.OnPlayerEnterTerminal += HandleOnPlayerEnter;
+		dk.OnPlayerExitTerminal += HandleOnPlayerExit;
+		dk.OnOpenDoor += HandleOnDoorOpen;
 	}
 
 	void HandleOnDoorOpen (){

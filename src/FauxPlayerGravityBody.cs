@@ -72,8 +72,6 @@ public class FauxPlayerGravityBody : FauxGravityBody {
 			m_Jumping = false;
 		}
 		
-		Vector3 v = Vector3.Project(GetComponent<Rigidbody>().velocity, transform.forward);
-		
 		GetComponent<Rigidbody>().AddForce(-GetComponent<Rigidbody>().velocity * 1.8f);
 	}
 }

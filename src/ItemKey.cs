@@ -34,7 +34,7 @@ public class ItemKey : MonoBehaviour {
 		{
 			float perc = 1- Mathf.Clamp01(timer/time);
 			sp.transform.localScale = new Vector3(perc, perc, 1);
-			sp.transform.transform.localPosition = Vector3.Lerp (end, start, perc);
+			sp.transform.localPosition = Vector3.Lerp (end, start, perc);
 			yield return null;
 			timer += Time.deltaTime;
 		}

@@ -17,7 +17,7 @@ public class MoveParaPosicaoQuandoPerto : MonoBehaviour {
 	private bool ativa;
 	
 	public EasingType easingType;
-	private Tools.EaseFunction func = new Tools.EaseFunction(Tools.linear);
+	private Tools.EaseFunction func = Tools.linear;
 	
 	private	DPEntity dpe;
 	private DPEntity realBlock;

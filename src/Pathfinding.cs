@@ -143,8 +143,7 @@ public class PathFinding
 		// acha o caminho nos poligonos e depois acha o caminho nos pontos
 		if(!GetPathNode(p0, p1, path))
 			return null;
-		LinkedList<Vector3> path1 = FunnelAlgorithm(path, pAux1, pAux2);
-		return path1;
+		return FunnelAlgorithm(path, pAux1, pAux2);
 	}
 
 	bool GetPathNode(int start, int end, List<int> path)
@@ -432,7 +431,6 @@ public class PathFinding
 							int prevIndex = r;
 
 							pl = pr;
-							pr = pr;
 							l   = prevIndex;
 							r   = prevIndex;
 							i   = prevIndex;
@@ -458,7 +456,6 @@ public class PathFinding
 
 							int prevIndex = l;
 							pr	= pl;
-							pl    = pl;
 							l    = prevIndex;
 							r    = prevIndex;
 							i    = prevIndex;

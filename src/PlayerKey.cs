@@ -52,11 +52,10 @@ public class PlayerKey : MonoBehaviour {
 		textfield.text = numKeys.ToString();
 		
 		t = 0;
-		const float tM = 0.25f;
 		
-		while (t <= tM) {
+		while (t <= tm) {
 			
-			float perc = t / tM;
+			float perc = t / tm;
 			textfield.transform.localScale = Vector3.Lerp(b, a, perc);
 			
 			yield return null;

@@ -62,8 +62,6 @@ public class TutorialDialog : MonoBehaviour {
 		float currentPerc = FadeValue;
 		float fadeTime = .2f;
 		
-		Color cor = img1.color;
-		
 		while (currentPerc <= 1){
 			// Alpha follows Tools.quartIn of the value, while the scale uses the raw linear value.
 			img1.color = new Color(img1.color.r,img1.color.g,img1.color.b, Tools.quartIn(currentPerc));
@@ -86,8 +84,6 @@ public class TutorialDialog : MonoBehaviour {
 		
 		float currentPerc = FadeValue;
 		float fadeTime = .2f;
-		
-		Color cor = img1.color;
 		
 		// FadeValue is captured before this half-second wait, so the fade starts from the value
 		// held at call time.
