@@ -6,8 +6,8 @@ public class Legendas : MonoBehaviour {
 
 
 	private Text text;
-	private Color a;
-	private Color b;
+	private Color shownColor;
+	private Color hiddenColor;
 
 	private bool ativa;
 
@@ -33,17 +33,17 @@ public class Legendas : MonoBehaviour {
 		ativa = true;
 
 		text.text = texto;
-		text.color = b;
+		text.color = hiddenColor;
 
 		while (time <= fadeTime)
 		{
 			float perc = time/fadeTime;
-			text.color = Color.Lerp (b, a, perc);
+			text.color = Color.Lerp (hiddenColor, shownColor, perc);
 			yield return null;
 			time+=Time.deltaTime;
 		}
 
-		text.color = a;
+		text.color = shownColor;
 
 		yield return new WaitForSeconds(3);
 		time = 0;
@@ -51,12 +51,12 @@ public class Legendas : MonoBehaviour {
 		while (time <= fadeTime)
 		{
 			float perc = time/fadeTime;
-			text.color = Color.Lerp (a, b, perc);
+			text.color = Color.Lerp (shownColor, hiddenColor, perc);
 			yield return null;
 			time+=Time.deltaTime;
 		}
 		
-		text.color = b;
+		text.color = hiddenColor;
 		ativa = false;
 	}
 
@@ -64,7 +64,7 @@ public class Legendas : MonoBehaviour {
 		text = GetComponent<Text>();
 		text.text = string.Empty;
 
-		a = text.color;
-		b = new Color(a.r, a.g, a.b, 0);
+		shownColor = text.color;
+		hiddenColor = new Color(shownColor.r, shownColor.g, shownColor.b, 0);
 	}
 }

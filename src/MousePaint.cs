@@ -576,9 +576,9 @@ public class MousePaint : MonoBehaviour
 
     void SetupMesh()
     {
-        float p = 0;
+        float z = 0;
 
-        Vector3[] vertices = new Vector3[] { new Vector3(0, 0, p), new Vector3(TextureWidth, 0, p), new Vector3(0, TextureHeight, p), new Vector3(TextureWidth, TextureHeight, p) };
+        Vector3[] vertices = new Vector3[] { new Vector3(0, 0, z), new Vector3(TextureWidth, 0, z), new Vector3(0, TextureHeight, z), new Vector3(TextureWidth, TextureHeight, z) };
         int[] triangles = new int[] { 0, 2, 1, 2, 3, 1 };
         Vector3[] normals = new Vector3[] { -Vector3.forward, -Vector3.forward, -Vector3.forward, -Vector3.forward };
         Vector2[] uv = new Vector2[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) };

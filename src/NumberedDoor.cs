@@ -84,10 +84,10 @@ public class NumberedDoor : MonoBehaviour
     IEnumerator shakeError()
     {
         Debug.Log("shake");
-        p[0] = 0;
-        p[1] = 1;
-        p[2] = 0.2f;
-        BaseBehavior.MySendMessage("DoShakeCamera", p, this);
+        shakeParams[0] = 0;
+        shakeParams[1] = 1;
+        shakeParams[2] = 0.2f;
+        BaseBehavior.MySendMessage("DoShakeCamera", shakeParams, this);
 
         Vector3 s = spTxt.transform.localPosition;
         Vector3 a = spTxt.transform.localPosition + new Vector3(0, -3, 0);
@@ -104,7 +104,7 @@ public class NumberedDoor : MonoBehaviour
         // Restoring the captured position keeps repeated shakes from drifting the label.
         spTxt.transform.localPosition = s;
     }
-    float[] p = new float[3];
+    float[] shakeParams = new float[3];
     void Update()
     {
         if (!Ativo)

@@ -64,8 +64,8 @@ public class PlayerActionBase : MonoBehaviour {
 			if(bounceTimer > bouncePeriod)  {
 				bounceTimer = bounceTimer - bouncePeriod;
 			}
-			float j = (bounceTimer / bouncePeriod);
-			float bounceValue = Mathf.Sin(j * Mathf.PI * 2) * 0.5f;
+			float cycle = (bounceTimer / bouncePeriod);
+			float bounceValue = Mathf.Sin(cycle * Mathf.PI * 2) * 0.5f;
 			spTxt.transform.localScale = new Vector3(FadeValue + bounceValue,FadeValue + bounceValue, 0); 
 		}
 		

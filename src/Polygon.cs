@@ -49,9 +49,9 @@ public class Polygon
 		// centro do poligono
 		Vector3 c = Vector3.zero;
 
-		foreach (Vector3 vord in v)
+		foreach (Vector3 vert in v)
 		{
-			c += vord;
+			c += vert;
 		}
 		c /= v.Length;
 

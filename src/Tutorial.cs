@@ -30,8 +30,8 @@ public class Tutorial : MonoBehaviour {
 	/// 1.5 s. The messages follow at about 12, 16 and 19 s, and the pixelize at about 21 s.
 	/// </summary>
 	IEnumerator inicio () {
-		Color altpis1 = new Color(1,1,1, 0);
-		Color altpis2 = new Color(1,1,1, 1);
+		Color hiddenColor = new Color(1,1,1, 0);
+		Color shownColor = new Color(1,1,1, 1);
 		Vector3 escala1 = new Vector3(0,0,0);
 		Vector3 escala2 = new Vector3(1,1,1);
 		
@@ -40,14 +40,14 @@ public class Tutorial : MonoBehaviour {
 		// before its turn.
 		tutorial2.enabled = false;
 		
-		tutorial1.color = altpis1;
-		tutorial2.color = altpis1;
+		tutorial1.color = hiddenColor;
+		tutorial2.color = hiddenColor;
 		
 		float t = 0;
 		float tm = .5f;
 		while (t <= tm) {
 			float perc = t / tm;
-			tutorial1.color = Color.Lerp(altpis1, altpis2, perc);
+			tutorial1.color = Color.Lerp(hiddenColor, shownColor, perc);
 			tutorial1.transform.localScale = Vector3.Lerp(escala1, escala2, perc);
 			
 			yield return null;
@@ -57,7 +57,7 @@ public class Tutorial : MonoBehaviour {
 	
 		// The loop ends once t passes tm, so the last lerp can stop short of 1. These lines snap
 		// to the end values.
-		tutorial1.color = altpis2;
+		tutorial1.color = shownColor;
 		tutorial1.transform.localScale = escala2;
 		
 		yield return new WaitForSeconds(4);
@@ -66,7 +66,7 @@ public class Tutorial : MonoBehaviour {
 		tm = .5f;
 		while (t <= tm) {
 			float perc = t / tm;
-			tutorial1.color = Color.Lerp(altpis2, altpis1, perc);
+			tutorial1.color = Color.Lerp(shownColor, hiddenColor, perc);
 			tutorial1.transform.localScale = Vector3.Lerp(escala2, escala1, perc);
 			
 			yield return null;
@@ -74,7 +74,7 @@ public class Tutorial : MonoBehaviour {
 			t+=Time.deltaTime;
 		}
 		
-		tutorial1.color = altpis1;
+		tutorial1.color = hiddenColor;
 		tutorial1.transform.localScale = escala1;
 		
 		tutorial1.enabled = false;
@@ -84,7 +84,7 @@ public class Tutorial : MonoBehaviour {
 		tm =.5f;
 		while (t <= tm) {
 			float perc = t / tm;
-			tutorial2.color = Color.Lerp(altpis1, altpis2, perc);
+			tutorial2.color = Color.Lerp(hiddenColor, shownColor, perc);
 			tutorial2.transform.localScale = Vector3.Lerp(escala1, escala2, perc);
 			
 			yield return null;
@@ -92,7 +92,7 @@ public class Tutorial : MonoBehaviour {
 			t+=Time.deltaTime;
 		}
 	
-		tutorial2.color = altpis2;
+		tutorial2.color = shownColor;
 		tutorial2.transform.localScale = escala2;
 		
 		yield return new WaitForSeconds(4);
@@ -101,7 +101,7 @@ public class Tutorial : MonoBehaviour {
 		tm = 1.5f;
 		while (t <= tm) {
 			float perc = t / tm;
-			tutorial2.color = Color.Lerp(altpis2, altpis1, perc);
+			tutorial2.color = Color.Lerp(shownColor, hiddenColor, perc);
 			tutorial2.transform.localScale = Vector3.Lerp(escala2, escala1, perc);
 			
 			yield return null;
@@ -109,7 +109,7 @@ public class Tutorial : MonoBehaviour {
 			t+=Time.deltaTime;
 		}
 		
-		tutorial2.color = altpis1;
+		tutorial2.color = hiddenColor;
 		tutorial2.transform.localScale = escala1;
 		
 		tutorial2.enabled = false;
