@@ -211,10 +211,10 @@ public class PlatformControllerPhysics : MonoBehaviour
 
 		// Runs before the Trava check, so the tap timers keep running while frozen. The results
 		// are read through the tapped fields.
-		CheckDoubleTap(LeftKey);	
-		CheckDoubleTap2(RightKey);
-		CheckDoubleTap3(UpKey);
-		CheckDoubleTap4(DownKey);
+		CheckDoubleTapLeft(LeftKey);	
+		CheckDoubleTapRight(RightKey);
+		CheckDoubleTapUp(UpKey);
+		CheckDoubleTapDown(DownKey);
 		
 		if (Trava) {
 			// Returns before move, so a frozen player does not move at all this frame.
@@ -407,7 +407,7 @@ public class PlatformControllerPhysics : MonoBehaviour
 
         float multiplier = 1f;
         // Only left and right double taps start a dash.
-        CheckDoubleTapWork = tapped || tapped2;
+        CheckDoubleTapWork = tappedLeft || tappedRight;
 
         if (useDash)
         {
@@ -439,13 +439,13 @@ public class PlatformControllerPhysics : MonoBehaviour
 			}
 
 
-			// tapped and tapped2 clear when their key is released. Letting go of the tapped
+			// tappedLeft and tappedRight clear when their key is released. Letting go of the tapped
 			// direction ends the dash unless the dash key is held.
-			if (velocity.x < 0 && !tapped && !cInput.GetKey(DashKey)) {
+			if (velocity.x < 0 && !tappedLeft && !cInput.GetKey(DashKey)) {
 				onDash = false;
 				if(OnDashEnd != null) OnDashEnd();
 			}
-			if (velocity.x > 0 && !tapped2 && !cInput.GetKey(DashKey)) {
+			if (velocity.x > 0 && !tappedRight && !cInput.GetKey(DashKey)) {
 				onDash = false;
 				if(OnDashEnd != null) OnDashEnd();
 			}
@@ -646,19 +646,19 @@ public class PlatformControllerPhysics : MonoBehaviour
 
     #region [Verificação de Toque Duplo]
     //Verificação de toque duplo
-    float lastPressedTime = -10000, lastPressedTime2 = -10000, lastPressedTime3 = -10000, lastPressedTime4 = -10000;
-    bool tapped, tapped2, tapped3, tapped4;
+    float lastPressedTimeLeft = -10000, lastPressedTimeRight = -10000, lastPressedTimeUp = -10000, lastPressedTimeDown = -10000;
+    bool tappedLeft, tappedRight, tappedUp, tappedDown;
 
     /// <summary>
-    /// tapped is set when a second press comes within dashDoubleTapTime (0.2 s). It lasts only
+    /// tappedLeft is set when a second press comes within dashDoubleTapTime (0.2 s). It lasts only
     /// while a dash is active, and until the key is released. The -10000 start time keeps the first
     /// press from counting.
     /// </summary>
-    bool CheckDoubleTap(string key)
+    bool CheckDoubleTapLeft(string key)
     {
-        if (!onDash && tapped)
+        if (!onDash && tappedLeft)
         {
-            tapped = false;
+            tappedLeft = false;
         }
 
         //Checa se está pressionando a tecla
@@ -667,20 +667,20 @@ public class PlatformControllerPhysics : MonoBehaviour
         if (isPressed)
         {
             //Verifica a quanto tempo foi pressionada
-            float currentTime = Time.time - lastPressedTime;
+            float currentTime = Time.time - lastPressedTimeLeft;
 
             //Se não faz tanto tempo o a tecla foi pressionada duas vezes
             if (currentTime < dashDoubleTapTime)
 
             {
                 // The timestamp also moves on a double tap, so a third quick press counts again.
-                lastPressedTime = Time.time;
-                tapped = true; //Done!
+                lastPressedTimeLeft = Time.time;
+                tappedLeft = true; //Done!
             }
             else
             {
                 //Verifica o tempo que a tecla foi pressionada, essa verificação é usada para a próxima vez que o usuário pressionar a tecla
-                lastPressedTime = Time.time;
+                lastPressedTimeLeft = Time.time;
             }
         }
         //Para saber quando a tecla for solta, para resetar a verificação.
@@ -688,129 +688,129 @@ public class PlatformControllerPhysics : MonoBehaviour
 
         bool isReleased = cInput.GetKeyUp(key);
 
-        if ((isReleased) && (tapped))
+        if ((isReleased) && (tappedLeft))
         {
-            tapped = false; //Double tap works ONLY after that key has been released then it is properly pressed second time.
+            tappedLeft = false; //Double tap works ONLY after that key has been released then it is properly pressed second time.
         }
-        return tapped;
+        return tappedLeft;
     }
 
-    bool CheckDoubleTap2(string key)
+    bool CheckDoubleTapRight(string key)
     {
-        if (!onDash && tapped2)
+        if (!onDash && tappedRight)
         {
-            tapped2 = false;
+            tappedRight = false;
         }
 
         //Checa se está pressionando a tecla
-        bool isPressed2 = cInput.GetKeyDown(key);
+        bool isPressed = cInput.GetKeyDown(key);
 
-        if (isPressed2)
+        if (isPressed)
         {
             //Verifica a quanto tempo foi pressionada
-            float currentTime = Time.time - lastPressedTime2;
+            float currentTime = Time.time - lastPressedTimeRight;
 
             //Se não faz tanto tempo o a tecla foi pressionada duas vezes
             if (currentTime < dashDoubleTapTime)
             {
-                lastPressedTime2 = Time.time;
-                tapped2 = true; //Done!
+                lastPressedTimeRight = Time.time;
+                tappedRight = true; //Done!
             }
             else
             {
                 //Verifica o tempo que a tecla foi pressionada, essa verificação é usada para a próxima vez que o usuário pressionar a tecla
-                lastPressedTime2 = Time.time;
+                lastPressedTimeRight = Time.time;
             }
         }
         //Para saber quando a tecla for solta, para resetar a verificação.
         //Você pode remover essa verificação se você usar dash ou correr como uma Ação dependendo da duração que a tecla é pressionadada
 
-        bool isReleased2 = cInput.GetKeyUp(key);
+        bool isReleased = cInput.GetKeyUp(key);
 
-        if ((isReleased2) && (tapped2))
+        if ((isReleased) && (tappedRight))
         {
-            tapped2 = false; //Double tap works ONLY after that key has been released then it is properly pressed second time.
+            tappedRight = false; //Double tap works ONLY after that key has been released then it is properly pressed second time.
         }
-        return tapped2;
+        return tappedRight;
     }
 
-    bool CheckDoubleTap3(string key)
+    bool CheckDoubleTapUp(string key)
     {
-        if (!onDash && tapped3)
+        if (!onDash && tappedUp)
         {
-            tapped3 = false;
+            tappedUp = false;
         }
 
         //Checa se está pressionando a tecla
-        bool isPressed3 = cInput.GetKeyDown(key);
+        bool isPressed = cInput.GetKeyDown(key);
 
-        if (isPressed3)
+        if (isPressed)
         {
             //Verifica a quanto tempo foi pressionada
-            float currentTime = Time.time - lastPressedTime3;
+            float currentTime = Time.time - lastPressedTimeUp;
 
             //Se não faz tanto tempo o a tecla foi pressionada duas vezes
             if (currentTime < dashDoubleTapTime)
 
             {
-                lastPressedTime3 = Time.time;
-                tapped3 = true; //Done!
+                lastPressedTimeUp = Time.time;
+                tappedUp = true; //Done!
             }
             else
             {
                 //Verifica o tempo que a tecla foi pressionada, essa verificação é usada para a próxima vez que o usuário pressionar a tecla
-                lastPressedTime3 = Time.time;
+                lastPressedTimeUp = Time.time;
             }
         }
         //Para saber quando a tecla for solta, para resetar a verificação.
         //Você pode remover essa verificação se você usar dash ou correr como uma Ação dependendo da duração que a tecla é pressionadada
 
-        bool isReleased3 = cInput.GetKeyUp(key);
+        bool isReleased = cInput.GetKeyUp(key);
 
-        if ((isReleased3) && (tapped3))
+        if ((isReleased) && (tappedUp))
         {
-            tapped3 = false; //Double tap works ONLY after that key has been released then it is properly pressed second time.
+            tappedUp = false; //Double tap works ONLY after that key has been released then it is properly pressed second time.
         }
-        return tapped3;
+        return tappedUp;
     }
-    bool CheckDoubleTap4(string key)
+    bool CheckDoubleTapDown(string key)
     {
-        if (!onDash && tapped4)
+        if (!onDash && tappedDown)
         {
-            tapped4 = false;
+            tappedDown = false;
         }
 
         //Checa se está pressionando a tecla
-        bool isPressed4 = cInput.GetKeyDown(key);
+        bool isPressed = cInput.GetKeyDown(key);
 
-        if (isPressed4)
+        if (isPressed)
         {
             //Verifica a quanto tempo foi pressionada
-            float currentTime = Time.time - lastPressedTime4;
+            float currentTime = Time.time - lastPressedTimeDown;
 
             //Se não faz tanto tempo o a tecla foi pressionada duas vezes
             if (currentTime < dashDoubleTapTime)
 
             {
-                lastPressedTime4 = Time.time;
-                tapped4 = true; //Done!
+                lastPressedTimeDown = Time.time;
+                tappedDown = true; //Done!
             }
             else
             {
                 //Verifica o tempo que a tecla foi pressionada, essa verificação é usada para a próxima vez que o usuário pressionar a tecla
-                lastPressedTime4 = Time.time;
+                lastPressedTimeDown = Time.time;
             }
         }
         //Para saber quando a tecla for solta, para resetar a verificação.
         //Você pode remover essa verificação se você usar dash ou correr como uma Ação dependendo da duração que a tecla é pressionadada
 
-        bool isReleased4 = cInput.GetKeyUp(key);
+        bool isReleased = cInput.GetKeyUp(key);
 
-        if ((isReleased4) && (tapped4))
+        if ((isReleased) && (tappedDown))
         {
-            tapped4 = false; //Double tap works ONLY after that key has been released then it is properly pressed second time.
+            tappedDown = false; //Double tap works ONLY after that key has been released then it is properly pressed second time.
         }
-        return tapped4;
+        return tappedDown;
     }
     #endregion
     /// <summary>
